@@ -1,0 +1,16 @@
+using Models.FuzzyNumbers;
+using Elbelia.Utility;
+
+namespace Models.DecisionMethods
+{
+    /// <summary>
+    /// Holds no state or behavior.
+    /// </summary>
+    public class It2hfHybrid
+    {
+        public It2hfHybrid()
+        {
+
+        }
+    }
+}

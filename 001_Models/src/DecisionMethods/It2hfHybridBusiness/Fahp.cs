@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Models.FuzzyNumbers;
+using MathNet.Numerics.LinearAlgebra;
+using MathNet.Numerics.LinearAlgebra.Double;
+using Utility;
+
+namespace Models.DecisionMethods.It2hfHybridBusiness
+{
+    public class Fahp
+    {
+        public Fahp()
+        {
+            Alternatives = new List<string>();
+            Criteria = new List<string>();
+            CriteriaWeights = new List<double>();
+            Weights = new List<List<It2hfn>>();
+            OverallPreference = new List<It2hfn>();
+            Scores = new List<double>();
+        }
+        /// <summary>
+        /// This overload throws when the number of criteria and the number of weights differ.
+        /// </summary>
+        public Fahp(List<string> allternatives, List<string> criteria, List<double> criteriaWeights)
+        {
+            if(criteria.Count != criteriaWeights.Count)
+                    throw new Exception("Error : It2hfAhp => constructor : number of criteria and number of criteria weights does not match");
+            Alternatives = allternatives;
+            Criteria = criteria;
+            CriteriaWeights = criteriaWeights;
+            // The capacity argument only reserves room. The list stays empty, so the ForEach that
+            // follows has nothing to visit, and Weights must be filled by the caller.
+            Weights = new List<List<It2hfn>>(Alternatives.Count);
+            Weights.ForEach(current => { current = new List<It2hfn>(Criteria.Count); });
+            // The list is empty here and receives one entry per row of Weights from
+            // GetOverallPreference.
+            OverallPreference = new List<It2hfn>(Alternatives.Count);
+        }
+
+        public List<string> Criteria { get; set; }
+        public List<string> Alternatives { get; set; }
+        public List<double> CriteriaWeights { get; set; }
+        public List<List<It2hfn>> Weights { get; set; }   
+        public List<It2hfn> OverallPreference  { get; set; }
+        /// <summary>
+        /// This appends to OverallPreference without clearing it, so calling it twice doubles the
+        /// entries.
+        /// </summary>
+        public void GetOverallPreference()
+        {
+            Weights.ForEach(current => {
+                It2hfn overaii = It2hfn.GetWeightedAverage(CriteriaWeights, current);
+                OverallPreference.Add(overaii);
+                });
+        }
+        public List<double> Scores { get; set; }
+        /// <summary>
+        /// Scores follow the same order as OverallPreference, which is also the order of
+        /// Alternatives.
+        /// </summary>
+        public void GetScores()
+        {
+            if(OverallPreference.Count == 0)
+            {
+                throw new Exception("Error : It2hfAhp => over all reference is not calculated yet");
+            }
+            OverallPreference.ForEach(current => { Scores.Add(current.GetScore()); });
+        }
+        public string GetBestAlternative()
+        {
+
+            // When several scores tie for the maximum, the first alternative with that score is
+            // returned. An empty Scores list throws.
+            var max = Scores.Max();
+            var pos = Scores.FindIndex(current => current == max);
+            return Alternatives[pos];
+
+        }
+        public List<RankItem> GetRanking()
+        {
+            var rank = new List<RankItem>();
+            for (int i = 0; i < Scores.Count; i++)
+            {
+                rank.Add(new RankItem()
+                    {
+                        Score = Scores[i],
+                        Index = i
+                    });
+            }
+            // The sort keeps each item's original Index, so the caller can map it back to
+            // Alternatives.
+            rank = rank.OrderByDescending(current => current.Score).ToList();
+            return rank;
+ 
+        }
+        public double[][] InnerDependencyMatrix { get; set; }
+        public void InnerDependencyBuilder()
+        {
+            InnerDependencyMatrix = new double[Alternatives.Count][];
+            for (int i = 0; i < Alternatives.Count; i++)
+            {
+                InnerDependencyMatrix[i] = new double[Criteria.Count];
+                for (int j = 0; j < Alternatives.Count; j++)
+                {
+                 // Every row receives the same copy of Scores. Each row's length is
+                 // Criteria.Count, while the loop runs to Alternatives.Count.
+                 InnerDependencyMatrix[i][j] = Scores[j];
+                }
+                
+            }
+        }
+    }
+    public class RankItem
+    {
+        public RankItem()
+        {
+
+        }
+        public int Index { get; set; }
+        public double Score { get; set; }
+    }
+    public class AltenativeEvaluationByCriteriaItem
+    {
+        public AltenativeEvaluationByCriteriaItem()
+        {
+
+        }
+        public List<It2hfn> CriteriaWeights { get; set; }
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace Models.DecisionMethods
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    class OptimizationProblem
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Models.FuzzyNumbers
+{
+   /// <summary>
+   /// This type has no members yet.
+   /// </summary>
+   public class AlgebriacNorm
+    {
+    }
+}

@@ -1,0 +1,42 @@
+using Models.FuzzyNumbers;
+
+namespace Models.Numbers
+{
+    struct It2fnCalculator
+    {
+        public It2fn Sum(It2fn a, It2fn b)
+        {
+            return a + b;
+        }
+
+        public It2fn Difference(It2fn a, It2fn b)
+        {
+            return a;
+        }
+
+        /// <summary>
+        /// Orders only by the sign of the ranking-value difference. Distinct numbers with equal
+        /// ranking values give 0, and a NaN value gives -1.
+        /// </summary>
+        public int Compare(It2fn a, It2fn b)
+        {
+            double difference = a.GetRankingValue() - b.GetRankingValue();
+            if (difference > 0)
+                return 1;
+            else if (difference == 0)
+                return 0;
+            else
+                return -1;
+        }
+
+        public Trapezoidal Multiply(Trapezoidal a, Trapezoidal b)
+        {
+            return a * b;
+        }
+
+        public Trapezoidal Divide(Trapezoidal a, Trapezoidal b)
+        {
+            return a;
+        }
+    }
+}

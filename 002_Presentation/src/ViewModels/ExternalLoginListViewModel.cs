@@ -1,0 +1,7 @@
+namespace ViewModels
+{
+    public class ExternalLoginListViewModel
+    {
+        public string ReturnUrl { get; set; }
+    }
+}
