@@ -1,5 +1,4 @@
 using Models.FuzzyNumbers;
-using Elbelia.Utility;
 
 namespace Models.DecisionMethods
 {

@@ -1,4 +1,3 @@
-using Elbelia.Utility;
 using Models.FuzzyNumbers;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using Models.FuzzyNumbers;
 
 namespace Models.Numbers
 {
-    struct It2fnCalculator
+    struct It2fnCalculator : ICalculator<It2fn>
     {
         public It2fn Sum(It2fn a, It2fn b)
         {
@@ -29,14 +29,19 @@ namespace Models.Numbers
                 return -1;
         }
 
-        public Trapezoidal Multiply(Trapezoidal a, Trapezoidal b)
+        public It2fn Multiply(It2fn a, It2fn b)
         {
             return a * b;
         }
 
-        public Trapezoidal Divide(Trapezoidal a, Trapezoidal b)
+        public It2fn Divide(It2fn a, It2fn b)
         {
             return a;
+        }
+
+        public It2fn Divide(It2fn a, int b)
+        {
+            return (1.0 / b) * a;
         }
     }
 }

@@ -2,7 +2,7 @@ using Models.FuzzyNumbers;
 
 namespace Models.Numbers
 {
-    struct It2hfnCalculator
+    struct It2hfnCalculator : ICalculator<It2hfn>
     {
         public It2hfn Sum(It2hfn a, It2hfn b)
         {
@@ -37,6 +37,11 @@ namespace Models.Numbers
         public It2hfn Divide(It2hfn a, It2hfn b)
         {
             return a;
+        }
+
+        public It2hfn Divide(It2hfn a, int b)
+        {
+            return (1.0 / b) * a;
         }
     }
 }

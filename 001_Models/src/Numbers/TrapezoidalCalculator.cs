@@ -2,7 +2,7 @@ using Models.FuzzyNumbers;
 
 namespace Models.Numbers
 {
-    struct TrapezoidalCalculator
+    struct TrapezoidalCalculator : ICalculator<Trapezoidal>
     {
         public Trapezoidal Sum(Trapezoidal a, Trapezoidal b)
         {
@@ -37,6 +37,11 @@ namespace Models.Numbers
         public Trapezoidal Divide(Trapezoidal a, Trapezoidal b)
         {
             return a;
+        }
+
+        public Trapezoidal Divide(Trapezoidal a, int b)
+        {
+            return (1.0 / b) * a;
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Models.Numbers
     /// Thin wrapper over the Triangular operators, so it carries no state and each call just
     /// forwards to the matching operator.
     /// </summary>
-    internal struct TriangularCalculator
+    internal struct TriangularCalculator : ICalculator<Triangular>
     {
         public Triangular Sum(Triangular a, Triangular b)
         {
@@ -38,6 +38,11 @@ namespace Models.Numbers
         public Triangular Divide(Triangular a, Triangular b)
         {
             return a / b;
+        }
+
+        public Triangular Divide(Triangular a, int b)
+        {
+            return (1.0 / b) * a;
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Web.Mvc;
 using Dal;
 using Utility.Helpers;
 
-namespace Infrastructure
+namespace Presentation.MvcWeb.Infrastructure
 {
     public class BaseController : Controller
     {
@@ -16,7 +16,7 @@ namespace Infrastructure
                 cultureName = cultureCookie.Value;
             else
                 cultureName = Request.UserLanguages != null && Request.UserLanguages.Length > 0
-                    ? "fa-IR"
+                    ? Request.UserLanguages[0]
                     : null;
             cultureName = CultureHelper.GetImplementedCulture(cultureName);
             Thread.CurrentThread.CurrentCulture = new CultureInfo(cultureName);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Models.Arthimetic;
 using System.Data;
 using MLApp;
 using System.Runtime.InteropServices;

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Configuration;
 using System.Web.Mvc;
-using Infrastructure;
+using Presentation.MvcWeb.Infrastructure;
 using Models;
 using PagedList;
 

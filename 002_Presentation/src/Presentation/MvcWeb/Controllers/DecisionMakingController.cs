@@ -5,15 +5,11 @@ using System.Linq;
 using System.Web.Configuration;
 using System.Web.Mvc;
 using Dal;
-using Elbelia.Utility;
-using Microsoft.AspNet.Identity.Owin;
-using Microsoft.Owin.Security;
 using Models;
 using Models.DecisionMethods;
 using Models.FuzzyNumbers;
 using PagedList;
 using Presentation.MvcWeb.Infrastructure;
-using Presentation.MvcWeb.Models;
 
 namespace Presentation.MvcWeb.Controllers
 {

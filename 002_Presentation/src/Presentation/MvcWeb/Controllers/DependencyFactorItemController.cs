@@ -6,7 +6,6 @@ using Dal;
 using Microsoft.AspNet.Identity;
 using Models;
 using Presentation.MvcWeb.Infrastructure;
-using Presentation.MvcWeb.Models;
 
 namespace Presentation.MvcWeb.Controllers
 {
