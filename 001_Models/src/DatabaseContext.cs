@@ -50,7 +50,7 @@ namespace Models
             // Required one-to-many relationships no longer cascade deletes unless a configuration
             // enables it explicitly.
             modelBuilder.Conventions.Remove<System.Data.Entity.ModelConfiguration.Conventions.OneToManyCascadeDeleteConvention>();
-
+            modelBuilder.Configurations.AddFromAssembly(typeof(DatabaseContext).Assembly);
 
             // The base still maps the Identity tables, and the removed convention applies to their
             // relationships as well.

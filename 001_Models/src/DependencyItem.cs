@@ -35,7 +35,7 @@ namespace Models
                     .HasForeignKey(current => current.StartFactorGroupId)
                     .WillCascadeOnDelete(false);
                 HasRequired(current => current.EndFactorGroup)
-                    .WithMany(endFactorGroup => endFactorGroup.DependencyItems)
+                    .WithMany()
                     .HasForeignKey(current => current.EndFactorGroupId)
                     .WillCascadeOnDelete(false);
             }
