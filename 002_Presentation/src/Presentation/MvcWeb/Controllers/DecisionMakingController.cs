@@ -253,7 +253,7 @@ namespace Presentation.MvcWeb.Controllers
             oResult.RankingItems = oAnp.GetRankings().ToList();
             UnitOfWork.ResultRepository.Insert(oResult);
             UnitOfWork.Save();
-            return View("/Result/Details", oResult);
+            return View("~/Views/Result/Details.cshtml", oResult);
         }
 
         private Triangular[][] GetOuterDependencyComparisonMatrix(DependencyFactorItem oDependencyFactorItem)

@@ -1,0 +1,1 @@
+<%@ Application Inherits="Presentation.MvcApplication" Language="C#" %>
