@@ -162,16 +162,16 @@ namespace Presentation.MvcWeb.Controllers
 
                 if (entity.FactorItems != null)
                 {
-                    for (int i = 0; i < entity.FactorItems.Count; i++)
+                    for (int i = entity.FactorItems.Count - 1; i >= 0; i--)
                     {
                         UnitOfWork.FactorItemRepository.Delete(entity.FactorItems[i]);
                     }
                 }
-                entity.DependencyFactorItems.ForEach(current =>
+                entity.DependencyFactorItems.ToList().ForEach(current =>
                 {
                     UnitOfWork.DependencyFactorItemRepository.Delete(current);
                 });
-                entity.DependencyItems.ForEach((current) =>
+                entity.DependencyItems.ToList().ForEach((current) =>
                 {
                     UnitOfWork.DependencyItemRepository.Delete(current);
                 });
