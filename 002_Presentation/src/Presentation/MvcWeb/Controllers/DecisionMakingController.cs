@@ -35,7 +35,7 @@ namespace Presentation.MvcWeb.Controllers
                 ViewBag.CurrentFilter = searchString;
                 if (!string.IsNullOrEmpty(searchString))
                 {
-                    decisionMakings = decisionMakings.Where(s => s.Name.Contains(searchString));
+                    decisionMakings = decisionMakings.Where(s => (s.Name ?? string.Empty).Contains(searchString));
                 }
                 int pageSize = Convert.ToInt32(WebConfigurationManager.AppSettings["PageSize"]);
                 pageSize = pageSize == 0 ? 1 : pageSize;
