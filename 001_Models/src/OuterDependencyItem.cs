@@ -52,10 +52,10 @@ namespace Models
         /// </summary>
         public void ToStringOuterDependencyMatrix()
         {
-            var temp = new string[OuterDependencyMatrix.Length, OuterDependencyMatrix.Length];
+            var temp = new string[OuterDependencyMatrix.Length, ComparisonMatrixItems.Count];
             for (var i = 0; i < OuterDependencyMatrix.Length; i++)
             {
-                for (int j = 0; j < OuterDependencyMatrix.Length; j++)
+                for (int j = 0; j < ComparisonMatrixItems.Count; j++)
                 {
                     temp[i, j] = OuterDependencyMatrix[i][j].ToString();
                 }

@@ -8,7 +8,7 @@ namespace Models.FuzzyNumbers
    /// Fields l, m and u are the lower, modal and upper points; only the three-argument constructor
    /// checks that l &lt;= m &lt;= u.
    /// </summary>
-   public class Triangular:FuzzyNumber
+   public class Triangular:FuzzyNumber, IComparable<Triangular>
     {
         public static readonly Triangular Default=new Triangular{l=0,m=0,u=0};
         public Triangular()
@@ -167,6 +167,14 @@ namespace Models.FuzzyNumbers
        public double GetRankingValue()
        {
            return Defuzzify();
+       }
+
+       /// <summary>
+       /// Orders by ranking value, as TriangularCalculator.Compare does.
+       /// </summary>
+       public int CompareTo(Triangular other)
+       {
+           return other == null ? 1 : GetRankingValue().CompareTo(other.GetRankingValue());
        }
 
        #region Extra Functions 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Models.FuzzyNumbers
 {
@@ -20,11 +21,11 @@ namespace Models.FuzzyNumbers
        }
 
        /// <summary>
-       /// Always returns a new all-zero Triangular, whatever the list holds.
+       /// The greatest item by ranking value, as Triangular orders.
        /// </summary>
        public static Triangular Max(this List<Triangular> items)
        {
-         return new Triangular();
+         return Enumerable.Max(items);
        }
     }
 }

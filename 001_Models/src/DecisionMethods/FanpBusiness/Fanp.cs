@@ -53,12 +53,11 @@ namespace Models.DecisionMethods.FanpBusiness
 
         public void ToStringOuterDependencyMatrix()
         {
-            // The matrix is printed as square using the row count, so a matrix with fewer columns
-            // than rows throws an index exception here.
-            string[,] stringMatrix = new string[OuterDependencyMatrix.Length, OuterDependencyMatrix.Length];
+            // One row for each priority-vector entry, one column for each comparison item.
+            string[,] stringMatrix = new string[OuterDependencyMatrix.Length, ComparisonMatrixItems.Count];
             for (int i = 0; i < OuterDependencyMatrix.Length; i++)
             {
-                for (int j = 0; j < OuterDependencyMatrix.Length; j++)
+                for (int j = 0; j < ComparisonMatrixItems.Count; j++)
                 {
                     stringMatrix[i, j] = OuterDependencyMatrix[i][j].ToString();
                 }

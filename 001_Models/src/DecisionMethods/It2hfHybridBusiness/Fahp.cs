@@ -100,11 +100,10 @@ namespace Models.DecisionMethods.It2hfHybridBusiness
             InnerDependencyMatrix = new double[Alternatives.Count][];
             for (int i = 0; i < Alternatives.Count; i++)
             {
-                InnerDependencyMatrix[i] = new double[Criteria.Count];
+                InnerDependencyMatrix[i] = new double[Alternatives.Count];
                 for (int j = 0; j < Alternatives.Count; j++)
                 {
-                 // Every row receives the same copy of Scores. Each row's length is
-                 // Criteria.Count, while the loop runs to Alternatives.Count.
+                 // Every row receives the same copy of Scores, one cell for each alternative.
                  InnerDependencyMatrix[i][j] = Scores[j];
                 }
                 
