@@ -32,6 +32,17 @@ namespace Tests
         }
 
         [Fact]
+        public void TheConsistencyIndexGrowsWithInconsistency()
+        {
+            var consistent = new[] { new[] { null, new Triangular(1, 2, 3), new Triangular(3, 4, 5) }, new[] { null, null, new Triangular(1, 2, 3) }, new Triangular[3] };
+            var inconsistent = new[] { new[] { null, new Triangular(1, 2, 3), new Triangular(0.2, 0.25, 1.0 / 3) }, new[] { null, null, new Triangular(7, 8, 9) }, new Triangular[3] };
+            var consistentIndex = Triangular.GetConsistencyRatio(consistent);
+            Assert.Equal(0.25, consistent[2][0].m, 10);
+            Assert.True(consistentIndex > 0);
+            Assert.True(Triangular.GetConsistencyRatio(inconsistent) > consistentIndex);
+        }
+
+        [Fact]
         public void TriangularMaxIsTheGreatestByRankingValue()
         {
             var items = new List<Triangular> { new Triangular(1, 2, 3), new Triangular(2, 3, 7), new Triangular(0, 1, 2) };
@@ -63,12 +74,86 @@ namespace Tests
         }
 
         [Fact]
+        public void It2hfnProductsDifferByNormAndRefuseMixedNorms()
+        {
+            var algebraic = new It2hfn("{h}") * new It2hfn("{m}");
+            var einstein = new It2hfn("{h}") { NormType = NormType.Eistein } * new It2hfn("{m}") { NormType = NormType.Eistein };
+            Assert.True(algebraic.GetScore() < new It2hfn("{m}").GetScore());
+            Assert.True(einstein.GetScore() < algebraic.GetScore());
+            Assert.Throws<Exception>(() => new It2hfn("{h}") * new It2hfn("{m}") { NormType = NormType.Eistein });
+        }
+
+        [Fact]
         public void It2hfnWeightedAverageRefusesBadWeights()
         {
             var numbers = new List<It2hfn> { new It2hfn("{h}"), new It2hfn("{l}") };
             Assert.Contains(">=0", Assert.Throws<Exception>(() => It2hfn.GetWeightedAverage(new List<double> { 1.5, -0.5 }, numbers)).Message);
             Assert.Contains("must be 1", Assert.Throws<Exception>(() => It2hfn.GetWeightedAverage(new List<double> { 0.5, 0.2 }, numbers)).Message);
             Assert.Contains("must be equal", Assert.Throws<Exception>(() => It2hfn.GetWeightedAverage(new List<double> { 1 }, numbers)).Message);
+        }
+
+        [Fact]
+        public void DematelBuildsTheInnerDependenceOfAChain()
+        {
+            var matrix = new[]
+            {
+                new[] { Crisp(1), Crisp(2), Crisp(0) },
+                new[] { Crisp(0), Crisp(1), Crisp(2) },
+                new[] { Crisp(0), Crisp(0), Crisp(1) }
+            };
+            var dematel = new Dematel(matrix);
+            dematel.Normalize();
+            dematel.FuzzyTotalRelationMatrixBuilder();
+            dematel.InnerDependenceMatrixBuilder();
+            // X = A / 3 with a zero diagonal; T = X + X^2 since X^3 = 0.
+            var expected = new[] { new[] { 0, 2.0 / 3, 4.0 / 9 }, new[] { 0, 0, 2.0 / 3 }, new[] { 0, 0, 0.0 } };
+            for (int i = 0; i < 3; i++)
+            {
+                for (int j = 0; j < 3; j++)
+                {
+                    Assert.Equal(expected[i][j], dematel.InnerDependenceMatrix[i][j], 10);
+                }
+            }
+        }
+
+        [Fact]
+        public void It2hfAhpRanksAlternativesAndRefusesMismatchedWeights()
+        {
+            var ahp = new It2hfAhp(new List<string> { "A", "B" }, new List<string> { "c1", "c2" }, new List<double> { 0.5, 0.5 });
+            ahp.Weights.Add(new List<It2hfn> { new It2hfn("{l}"), new It2hfn("{m}") });
+            ahp.Weights.Add(new List<It2hfn> { new It2hfn("{vh}"), new It2hfn("{h}") });
+            ahp.GetOverallPreference();
+            ahp.GetScores();
+            Assert.Equal("B", ahp.GetBestAlternative());
+            Assert.Equal(new[] { 1, 0 }, ahp.GetRanking().Select(current => current.Index));
+            Assert.Throws<Exception>(() => new It2hfAhp(new List<string> { "A" }, new List<string> { "c1", "c2" }, new List<double> { 1 }));
+        }
+
+        [Fact]
+        public void FanpLaysOutTheSupermatrixOfTwoClustersFromTheBottomUp()
+        {
+            var outer = new Models.DecisionMethods.FanpBusiness.OuterDependencyItem<Triangular>
+            {
+                ClusterNumber = 1,
+                ComparisonMatrixItems = new List<Models.DecisionMethods.FanpBusiness.ComparisonMatrixItem<Triangular>>
+                {
+                    new Models.DecisionMethods.FanpBusiness.ComparisonMatrixItem<Triangular> { PriorityVector = new[] { 0.6, 0.4 } }
+                }
+            };
+            var first = new Models.DecisionMethods.FanpBusiness.Cluster<Triangular>
+            {
+                Items = new List<Models.DecisionMethods.FanpBusiness.ClusterItem> { new Models.DecisionMethods.FanpBusiness.ClusterItem(), new Models.DecisionMethods.FanpBusiness.ClusterItem() },
+                InnerDependencyMatrix = new[] { new[] { 0.1, 0.2 }, new[] { 0.3, 0.4 } },
+                OuterDependencyItems = new List<Models.DecisionMethods.FanpBusiness.OuterDependencyItem<Triangular>> { outer }
+            };
+            var second = new Models.DecisionMethods.FanpBusiness.Cluster<Triangular>
+            {
+                Items = new List<Models.DecisionMethods.FanpBusiness.ClusterItem> { new Models.DecisionMethods.FanpBusiness.ClusterItem() },
+                OuterDependencyItems = new List<Models.DecisionMethods.FanpBusiness.OuterDependencyItem<Triangular>>()
+            };
+            outer.ToStringOuterDependencyMatrix();
+            var fanp = new Models.DecisionMethods.FanpBusiness.Fanp<Triangular>(new List<Models.DecisionMethods.FanpBusiness.Cluster<Triangular>> { first, second });
+            Assert.Equal(new[] { new double[3], new[] { 0.3, 0.4, 0.4 }, new[] { 0.1, 0.2, 0.6 } }, fanp.SuperMatrix);
         }
 
         [Fact]
