@@ -43,6 +43,15 @@ namespace Tests
         }
 
         [Fact]
+        public void TheConsistencyWeightsTakeTheRowsUpperValues()
+        {
+            // Upper weights Cmax * (u row product)^(1/3) / 2.6165 are 0.5396, 0.3399 and 0.1871; the largest
+            // gap, |w1.m / w2.m - 2|, is 0.91992, and the normalising constant is 0.11177.
+            var matrix = new[] { new[] { null, new Triangular(1, 2, 3), new Triangular(2, 3, 4) }, new[] { null, null, new Triangular(1, 2, 3) }, new Triangular[3] };
+            Assert.Equal(0.10282, Triangular.GetConsistencyRatio(matrix), 5);
+        }
+
+        [Fact]
         public void TriangularMaxIsTheGreatestByRankingValue()
         {
             var items = new List<Triangular> { new Triangular(1, 2, 3), new Triangular(2, 3, 7), new Triangular(0, 1, 2) };
@@ -68,9 +77,32 @@ namespace Tests
             var sum = number + new It2hfn("{m}");
             Assert.Equal(2, sum.MembershipDegrees.Count);
             Assert.True(sum.GetScore() > number.GetScore());
-            var average = It2hfn.GetWeightedAverage(new List<double> { 0.5, 0.5 }, new List<It2hfn> { new It2hfn("{h}"), new It2hfn("{h}") });
+            var average = It2hfn.GetWeightedAverage(new List<double> { 0.7, 0.2, 0.1 }, new List<It2hfn> { new It2hfn("{h}"), new It2hfn("{h}"), new It2hfn("{h}") });
             Assert.Equal(new It2hfn("{h}").GetScore(), average.GetScore(), 6);
             Assert.Throws<Exception>(() => new It2hfn().GetScore());
+        }
+
+        [Fact]
+        public void It2hfnEqualityMatchesEachDegreeOfTheOtherSet()
+        {
+            Assert.True(new It2hfn("{l,m}") == new It2hfn("{m,l}"));
+            Assert.False(new It2hfn("{l,m}") != new It2hfn("{l,m}"));
+            Assert.True(new It2hfn("{l,m}") != new It2hfn("{l,h}"));
+        }
+
+        [Fact]
+        public void It2hfnPrintsItsDegreesAndTheTermsOfAComputedNumber()
+        {
+            var number = new It2hfn("{l,h}");
+            Assert.Equal("{" + number.MembershipDegrees[0] + "," + number.MembershipDegrees[1] + "}", number.ToString());
+            Assert.Equal("{h}", (1.0 * new It2hfn("{h}")).ShowLinguisticForm());
+        }
+
+        [Fact]
+        public void TheEinsteinPowerOfATrapezoid()
+        {
+            var power = Trapezoidal.GetPower(2, new Trapezoidal("(0.1,0.2,0.3,0.4;1,1)"), NormType.Eistein);
+            Assert.Equal(new[] { 0.00552, 0.02439, 0.06040, 0.11765 }, power.X.Select(current => Math.Round(current, 5)));
         }
 
         [Fact]
@@ -163,6 +195,11 @@ namespace Tests
             Assert.Equal(0.75, new AlgebraicTNorm().S(0.5, 0.5), 10);
             Assert.Equal(0.2, new EisteinTNorm().T(0.5, 0.5), 10);
             Assert.Equal(0.8, new EisteinTNorm().S(0.5, 0.5), 10);
+            foreach (var norm in new Archimedean[] { new AlgebraicTNorm(), new EisteinTNorm() })
+            {
+                Assert.Equal(0.3, norm.ki(norm.k(0.3)), 10);
+                Assert.Equal(0.3, norm.li(norm.l(0.3)), 10);
+            }
         }
 
         [Fact]
@@ -194,12 +231,17 @@ namespace Tests
         }
 
         [Fact]
-        public void It2hfFahpInnerDependencyHoldsEveryAlternativesScoreInEachRow()
+        public void It2hfFahpScoresAndHoldsTheScoresInEachColumn()
         {
-            var fahp = new Models.DecisionMethods.It2hfHybridBusiness.Fahp(new List<string> { "a1", "a2", "a3" }, new List<string> { "c1" }, new List<double> { 1 });
-            fahp.Scores = new List<double> { 0.2, 0.3, 0.5 };
+            var fahp = new Models.DecisionMethods.It2hfHybridBusiness.Fahp(new List<string> { "a1", "a2" }, new List<string> { "c1" }, new List<double> { 1 });
+            fahp.Weights.Add(new List<It2hfn> { new It2hfn("{l}") });
+            fahp.Weights.Add(new List<It2hfn> { new It2hfn("{h}") });
+            fahp.GetOverallPreference();
+            fahp.GetScores();
             fahp.InnerDependencyBuilder();
-            Assert.All(fahp.InnerDependencyMatrix, current => Assert.Equal(new[] { 0.2, 0.3, 0.5 }, current));
+            var scores = new[] { new It2hfn("{l}").GetScore(), new It2hfn("{h}").GetScore() };
+            Assert.Equal(scores, fahp.Scores);
+            Assert.Equal(new[] { new[] { scores[0], scores[0] }, new[] { scores[1], scores[1] } }, fahp.InnerDependencyMatrix);
         }
 
         [Fact]

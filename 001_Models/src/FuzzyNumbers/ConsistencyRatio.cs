@@ -127,9 +127,12 @@ namespace Models.FuzzyNumbers
 
                 y_Tilda.u = Cmax;
 
-                // uValue stays 1, since the 1/n root of 1 is 1, so u is Cmax divided by valueU for
-                // every row.
                 double uValue = 1;
+                for (var i = 0; i < n; i++)
+                {
+                    uValue *= matrix[i1][i].u;
+                }
+
                 uValue = Math.Pow(uValue, 1.0 / (n));
                 y_Tilda.u = y_Tilda.u * (uValue / valueU);
                 wLists.Add(y_Tilda);

@@ -248,7 +248,7 @@ namespace Models.FuzzyNumbers
                         "Error: It2fhn => for Calculate Weighted Average, All of W vector element must be >=0 ");
             });
 
-            if (w.Sum() != 1)
+            if (Math.Abs(w.Sum() - 1) > 1e-9)
                 throw new Exception("Error: It2fhn => for Calculate Weighted Average W vector must be 1 bu it is " +
                                     w.Sum() + " Now");
             if (w.Count != it2hfns.Count)
@@ -277,8 +277,7 @@ namespace Models.FuzzyNumbers
         #endregion
 
         /// <summary>
-        /// Equal when the counts match and, degree by degree, each index matches by ranking value.
-        /// The inner loop reuses index i, so each match is counted Count times.
+        /// Equal when the counts match and each degree matches a degree of the other by ranking value.
         /// </summary>
         public static bool operator ==(It2hfn A1, It2hfn A2)
         {
@@ -291,7 +290,7 @@ namespace Models.FuzzyNumbers
             {
                 for (var j = 0; j < A2.MembershipDegrees.Count; j++)
                 {
-                    if (A1.MembershipDegrees[i].Equals(A2.MembershipDegrees[i]))
+                    if (A1.MembershipDegrees[i].Equals(A2.MembershipDegrees[j]))
                     {
                         booleanList.Add(true);
                     }
@@ -317,7 +316,7 @@ namespace Models.FuzzyNumbers
             {
                 for (var j = 0; j < A2.MembershipDegrees.Count; j++)
                 {
-                    if (A1.MembershipDegrees[i].Equals(A2.MembershipDegrees[i]))
+                    if (A1.MembershipDegrees[i].Equals(A2.MembershipDegrees[j]))
                     {
                         booleanList.Add(true);
                     }
@@ -333,13 +332,7 @@ namespace Models.FuzzyNumbers
 
         public override string ToString()
         {
-            var result = "";
-            // Join starts from the empty string, so the output begins with a comma, as in
-            // "{,(..)}".
-            MembershipDegrees.ForEach(current =>
-            {
-                result = string.Join(",", result, current.ToString());
-            });
+            var result = string.Join(",", MembershipDegrees.Select(current => current.ToString()));
             result = "{" + result + "}";
             return result;
         }
@@ -353,9 +346,7 @@ namespace Models.FuzzyNumbers
             var oLinguisticVariable = new List<LinguisticVariable>();
             MembershipDegrees.ForEach(current =>
             {
-                // == is not overloaded on It2fn, so this compares references. Only degrees taken
-                // directly from the table match; others get the default key.
-                var key = LinguisticMapper.It2fnLinguisticVariable.FirstOrDefault(v => v.Value == current).Key;
+                var key = LinguisticMapper.It2fnLinguisticVariable.FirstOrDefault(v => v.Value.Equals(current)).Key;
                 oLinguisticVariable.Add(key);
             });
             return oLinguisticVariable;

@@ -445,8 +445,7 @@ namespace Models.FuzzyNumbers
            double[] numbers = new double[4];
            for (int i = 0; i < numbers.Length; i++)
            {
-               // The numerator is 2x with no exponent applied; for n = 1 the result is 2x/2 = x.
-               double temp1 = 2 * u.X[i];              
+               double temp1 = 2 * Math.Pow(u.X[i], n);              
                double temp2 = Math.Pow(2 - u.X[i], n)+ Math.Pow(u.X[i], n); 
                numbers[i] = temp1 /temp2;
            }

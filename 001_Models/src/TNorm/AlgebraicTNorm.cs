@@ -10,7 +10,7 @@ namespace Models.TNorm
     {
         public override double k(double t)
         {
-            return -1 * Math.Log10(t);
+            return -1 * Math.Log(t);
         }
         public override double ki(double t)
         {
@@ -18,7 +18,7 @@ namespace Models.TNorm
         }
         public override double l(double t)
         {
-            return -1 * Math.Log10(1 - t);
+            return -1 * Math.Log(1 - t);
         }
 
         public override double li(double t)

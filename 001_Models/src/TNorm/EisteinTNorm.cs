@@ -10,12 +10,12 @@ namespace Models.TNorm
     {
         public override double k(double t)
         {
-            return -1 * Math.Log10((2 - t) / t);
+            return Math.Log((2 - t) / t);
         }
 
         public override double l(double t)
         {
-            return Math.Log10((2 - (1 - t)) / (1 - t));
+            return Math.Log((2 - (1 - t)) / (1 - t));
         }
 
         public override double ki(double t)

@@ -36,6 +36,7 @@ namespace Models.DecisionMethods.It2hfHybridBusiness
             // The list is empty here and receives one entry per row of Weights from
             // GetOverallPreference.
             OverallPreference = new List<It2hfn>(Alternatives.Count);
+            Scores = new List<double>();
         }
 
         public List<string> Criteria { get; set; }
@@ -103,8 +104,8 @@ namespace Models.DecisionMethods.It2hfHybridBusiness
                 InnerDependencyMatrix[i] = new double[Alternatives.Count];
                 for (int j = 0; j < Alternatives.Count; j++)
                 {
-                 // Every row receives the same copy of Scores, one cell for each alternative.
-                 InnerDependencyMatrix[i][j] = Scores[j];
+                 // Every column holds the scores, one cell for each alternative.
+                 InnerDependencyMatrix[i][j] = Scores[i];
                 }
                 
             }
