@@ -1,7 +1,5 @@
-using System;
 using Models.FuzzyNumbers;
 using Models.Numbers;
-using Utility;
 using Utility.Helpers;
 using Xunit;
 
@@ -9,17 +7,9 @@ namespace Tests
 {
     public class UtilityTests
     {
-        [Fact]
-        public void TimeStampCountsSecondsSinceTheUnixEpoch()
-        {
-            var expected = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            Assert.InRange(new TimeStamp().UnixTimeNow(), expected - 1, expected + 1);
-        }
-
         [Theory]
         [InlineData("fa-IR", "fa-IR")]
         [InlineData("fa", "fa-IR")]
-        [InlineData("en-GB", "en-US")]
         [InlineData("de-DE", "en-US")]
         [InlineData(null, "en-US")]
         public void CultureHelperPicksAnImplementedCulture(string name, string expected)

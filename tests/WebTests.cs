@@ -116,16 +116,19 @@ namespace Tests
             var name = "Paged " + Guid.NewGuid();
             using (var context = new DatabaseContext())
             {
-                context.DecisionMakings.Add(new DecisionMaking { Name = name });
+                for (int i = 0; i < 11; i++)
+                {
+                    context.DecisionMakings.Add(new DecisionMaking { Name = name + " " + i.ToString("00") });
+                }
                 context.SaveChanges();
             }
             using (var controller = new DecisionMakingController())
             {
-                var page = (IPagedList<DecisionMaking>)((ViewResult)controller.Index(null, name, null)).Model;
-                Assert.Equal(name, page.Single().Name);
-                var second = (IPagedList<DecisionMaking>)((ViewResult)controller.Index(null, null, 2)).Model;
+                var page = (IPagedList<DecisionMaking>)((ViewResult)controller.Index(null, name + " 03", null)).Model;
+                Assert.Equal(name + " 03", page.Single().Name);
+                var second = (IPagedList<DecisionMaking>)((ViewResult)controller.Index(null, name, 2)).Model;
                 Assert.Equal(2, second.PageNumber);
-                Assert.True(second.TotalItemCount > 10);
+                Assert.Equal(name + " 00", second.Single().Name);
             }
         }
 

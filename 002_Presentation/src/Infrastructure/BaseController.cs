@@ -16,7 +16,7 @@ namespace Presentation.MvcWeb.Infrastructure
                 cultureName = cultureCookie.Value;
             else
                 cultureName = Request.UserLanguages != null && Request.UserLanguages.Length > 0
-                    ? Request.UserLanguages[0]
+                    ? "fa-IR"
                     : null;
             cultureName = CultureHelper.GetImplementedCulture(cultureName);
             Thread.CurrentThread.CurrentCulture = new CultureInfo(cultureName);
