@@ -16,6 +16,11 @@ namespace Tests
             var name = "Created " + System.Guid.NewGuid();
             using (var controller = new DecisionMakingController())
             {
+                controller.ModelState.AddModelError("Name", "The Name field is not valid.");
+                Assert.IsType<ViewResult>(controller.Create(new DecisionMaking { Name = name }));
+            }
+            using (var controller = new DecisionMakingController())
+            {
                 Assert.IsType<RedirectToRouteResult>(controller.Create(new DecisionMaking { Name = name }));
             }
             DecisionMaking created;

@@ -19,7 +19,8 @@ namespace Tests
             }
             using (var controller = new DecisionMakingController())
             {
-                var view = (ViewResult)controller.RunFtHybrid(esfordi);
+                // The page culture is fa-IR whenever the browser sends a language.
+                var view = LibraryTests.InCulture("fa-IR", () => (ViewResult)controller.RunFtHybrid(esfordi));
                 Assert.Equal("~/Views/Result/Details.cshtml", view.ViewName);
                 var result = (Result)view.Model;
                 Assert.Equal(9, result.RankingItems.Count);

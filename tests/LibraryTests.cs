@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Models;
 using Models.DecisionMethods;
 using Models.FuzzyNumbers;
@@ -16,6 +18,23 @@ namespace Tests
             return new Triangular(value, value, value);
         }
 
+        /// <summary>
+        /// Runs the action with the thread's culture set to the named one, as a page's culture is.
+        /// </summary>
+        internal static T InCulture<T>(string name, Func<T> action)
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo(name);
+            try
+            {
+                return action();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
         public void TriangularParsesComputesAndInverts()
         {
@@ -29,6 +48,8 @@ namespace Tests
             Assert.Equal(new[] { 0.2, 0.25, 0.5 }, new[] { inverse.l, inverse.m, inverse.u });
             Assert.Equal(2, new Triangular(1, 2, 3).Defuzzify());
             Assert.Throws<Exception>(() => new Triangular(3, 2, 1));
+            var roundTrip = InCulture("de-DE", () => new Triangular(new Triangular(0.5, 1, 2.5).ToString()));
+            Assert.Equal(new[] { 0.5, 1, 2.5 }, new[] { roundTrip.l, roundTrip.m, roundTrip.u });
         }
 
         [Fact]
@@ -40,15 +61,16 @@ namespace Tests
             Assert.Equal(0.25, consistent[2][0].m, 10);
             Assert.True(consistentIndex > 0);
             Assert.True(Triangular.GetConsistencyRatio(inconsistent) > consistentIndex);
+            Assert.Equal(2, new ConsistencyRatio(inconsistent).IsFConsistent());
         }
 
         [Fact]
         public void TheConsistencyWeightsTakeTheRowsUpperValues()
         {
             // Upper weights Cmax * (u row product)^(1/3) / 2.6165 are 0.5396, 0.3399 and 0.1871; the largest
-            // gap, |w1.m / w2.m - 2|, is 0.91992, and the normalising constant is 0.11177.
+            // gap, |w1.m / w2.m - 2|, is 0.91992, and the normalising constant is 1 / (9^(4/3) - 9).
             var matrix = new[] { new[] { null, new Triangular(1, 2, 3), new Triangular(2, 3, 4) }, new[] { null, null, new Triangular(1, 2, 3) }, new Triangular[3] };
-            Assert.Equal(0.10282, Triangular.GetConsistencyRatio(matrix), 5);
+            Assert.Equal(0.91992 / (Math.Pow(9, 4.0 / 3) - 9), Triangular.GetConsistencyRatio(matrix), 5);
         }
 
         [Fact]
@@ -67,13 +89,19 @@ namespace Tests
             Assert.Equal(new[] { 0.7, 0.6, 0.26667 }, vikor.DefuzifiedS.Select(current => Math.Round(current, 5)));
             Assert.Equal(new[] { 0.4, 0.6, 0.26667 }, vikor.DefuzifiedR.Select(current => Math.Round(current, 5)));
             Assert.Equal(new[] { 0.7, 0.88462, 0 }, vikor.DefuzifiedQ.Select(current => Math.Round(current, 5)));
+            // A negative weight marks a cost criterion: its ideal is the smallest value, and its
+            // distances count by the weight's size.
+            var cost = new Vikor(new List<double> { 0.6, -0.4 }, matrix, 0.5);
+            Assert.Equal(new[] { 0.3, 1, 0.13333 }, cost.DefuzifiedS.Select(current => Math.Round(current, 5)));
+            Assert.Equal(new[] { 0.3, 0.6, 0.13333 }, cost.DefuzifiedR.Select(current => Math.Round(current, 5)));
         }
 
         [Fact]
         public void It2hfnParsesScoresAndAveragesWithWeights()
         {
-            var number = new It2hfn("{l,h}");
+            var number = new It2hfn("{l, h}");
             Assert.Equal(2, number.MembershipDegrees.Count);
+            Assert.Contains("'x'", Assert.Throws<Exception>(() => new It2hfn("{l,x}")).Message);
             var sum = number + new It2hfn("{m}");
             Assert.Equal(2, sum.MembershipDegrees.Count);
             Assert.True(sum.GetScore() > number.GetScore());
@@ -137,6 +165,10 @@ namespace Tests
             dematel.Normalize();
             dematel.FuzzyTotalRelationMatrixBuilder();
             dematel.InnerDependenceMatrixBuilder();
+            var generic = new Models.DecisionMethods.FdematelBuisiness.Fdematel<Triangular>(matrix);
+            generic.Normalize();
+            generic.FuzzyTotalRelationMatrixBuilder();
+            generic.InnerDependenceMatrixBuilder();
             // X = A / 3 with a zero diagonal; T = X + X^2 since X^3 = 0.
             var expected = new[] { new[] { 0, 2.0 / 3, 4.0 / 9 }, new[] { 0, 0, 2.0 / 3 }, new[] { 0, 0, 0.0 } };
             for (int i = 0; i < 3; i++)
@@ -144,6 +176,7 @@ namespace Tests
                 for (int j = 0; j < 3; j++)
                 {
                     Assert.Equal(expected[i][j], dematel.InnerDependenceMatrix[i][j], 10);
+                    Assert.Equal(expected[i][j], generic.InnerDependenceMatrix[i][j], 10);
                 }
             }
         }
@@ -152,17 +185,23 @@ namespace Tests
         public void It2hfAhpRanksAlternativesAndRefusesMismatchedWeights()
         {
             var ahp = new It2hfAhp(new List<string> { "A", "B" }, new List<string> { "c1", "c2" }, new List<double> { 0.5, 0.5 });
-            ahp.Weights.Add(new List<It2hfn> { new It2hfn("{l}"), new It2hfn("{m}") });
-            ahp.Weights.Add(new List<It2hfn> { new It2hfn("{vh}"), new It2hfn("{h}") });
+            ahp.Weights[0].AddRange(new[] { new It2hfn("{l}"), new It2hfn("{m}") });
+            ahp.Weights[1].AddRange(new[] { new It2hfn("{vh}"), new It2hfn("{h}") });
             ahp.GetOverallPreference();
             ahp.GetScores();
             Assert.Equal("B", ahp.GetBestAlternative());
             Assert.Equal(new[] { 1, 0 }, ahp.GetRanking().Select(current => current.Index));
+            var fahp = new Models.DecisionMethods.FahpBusiness.Fahp<It2hfn>(ahp.Alternatives, ahp.Criteria, ahp.CriteriaWeights);
+            fahp.Weights[0].AddRange(new[] { new It2hfn("{l}"), new It2hfn("{m}") });
+            fahp.Weights[1].AddRange(new[] { new It2hfn("{vh}"), new It2hfn("{h}") });
+            fahp.GetOverallPreference();
+            fahp.GetScores();
+            Assert.Equal("B", fahp.GetBestAlternative());
             Assert.Throws<Exception>(() => new It2hfAhp(new List<string> { "A" }, new List<string> { "c1", "c2" }, new List<double> { 1 }));
         }
 
         [Fact]
-        public void FanpLaysOutTheSupermatrixOfTwoClustersFromTheBottomUp()
+        public void FanpLaysOutTheSupermatrixOfTwoClustersFromTheTopDown()
         {
             var outer = new Models.DecisionMethods.FanpBusiness.OuterDependencyItem<Triangular>
             {
@@ -185,7 +224,30 @@ namespace Tests
             };
             outer.ToStringOuterDependencyMatrix();
             var fanp = new Models.DecisionMethods.FanpBusiness.Fanp<Triangular>(new List<Models.DecisionMethods.FanpBusiness.Cluster<Triangular>> { first, second });
-            Assert.Equal(new[] { new double[3], new[] { 0.3, 0.4, 0.4 }, new[] { 0.1, 0.2, 0.6 } }, fanp.SuperMatrix);
+            Assert.Equal(new[] { new[] { 0.1, 0.2, 0.6 }, new[] { 0.3, 0.4, 0.4 }, new double[3] }, fanp.SuperMatrix);
+        }
+
+        [Fact]
+        public void AnpLaysOutTheSupermatrixOfTwoGroupsFromTheTopDown()
+        {
+            var first = new FactorGroup { Name = "First", FactorItems = { new FactorItem(), new FactorItem() }, InnerDependencyMatrix = new[] { new[] { 0.1, 0.2 }, new[] { 0.3, 0.4 } } };
+            first.OuterDependencyItems.Add(new OuterDependencyItem
+            {
+                FactorGroupName = "Second",
+                ComparisonMatrixItems = new List<ComparisonMatrixItem> { new ComparisonMatrixItem { PriorityVector = new[] { 0.6, 0.4 } } }
+            });
+            var second = new FactorGroup { Name = "Second", FactorItems = { new FactorItem() } };
+            var anp = new Anp(new List<FactorGroup> { first, second });
+            Assert.Equal(new[] { new[] { 0.1, 0.2, 0.6 }, new[] { 0.3, 0.4, 0.4 }, new double[3] }, anp.SuperMatrix);
+        }
+
+        [Fact]
+        public void AComparisonMatrixIsReciprocalOnlyWithItsLowerTriangleEmpty()
+        {
+            var upper = new Models.DecisionMethods.It2hfHybridBusiness.ComparisonMatrixItem<It2hfn> { ComparisonMatrix = new[] { new[] { null, new It2hfn("{h}") }, null } };
+            var lower = new Models.DecisionMethods.It2hfHybridBusiness.ComparisonMatrixItem<It2hfn> { ComparisonMatrix = new[] { new[] { null, new It2hfn("{h}") }, new[] { new It2hfn("{l}"), null } } };
+            Assert.True(upper.IsReciprocal());
+            Assert.False(lower.IsReciprocal());
         }
 
         [Fact]
@@ -221,10 +283,11 @@ namespace Tests
         public void TopsisRanksAlternativesAndRefusesMismatchedWeights()
         {
             var topsis = new Topsis(new List<string> { "A", "B" }, new List<string> { "c1", "c2" }, new List<double> { 0.25, 0.75 });
-            topsis.Weights.Add(new List<double> { 4, 0 });
-            topsis.Weights.Add(new List<double> { 0, 2 });
+            topsis.Weights[0].AddRange(new double[] { 4, 0 });
+            topsis.Weights[1].AddRange(new double[] { 0, 2 });
             topsis.GetOverallPreference();
             topsis.GetScores();
+            Assert.Equal(new[] { 4.0, 0 }, topsis.Weights[0]);
             Assert.Equal("B", topsis.GetBestAlternative());
             Assert.Equal(new[] { 1, 0 }, topsis.GetRanking().Select(current => current.Index));
             Assert.Throws<Exception>(() => new Topsis(new List<string> { "A" }, new List<string> { "c1" }, new List<double> { 0.5, 0.5 }));
@@ -234,8 +297,8 @@ namespace Tests
         public void It2hfFahpScoresAndHoldsTheScoresInEachColumn()
         {
             var fahp = new Models.DecisionMethods.It2hfHybridBusiness.Fahp(new List<string> { "a1", "a2" }, new List<string> { "c1" }, new List<double> { 1 });
-            fahp.Weights.Add(new List<It2hfn> { new It2hfn("{l}") });
-            fahp.Weights.Add(new List<It2hfn> { new It2hfn("{h}") });
+            fahp.Weights[0].Add(new It2hfn("{l}"));
+            fahp.Weights[1].Add(new It2hfn("{h}"));
             fahp.GetOverallPreference();
             fahp.GetScores();
             fahp.InnerDependencyBuilder();

@@ -48,7 +48,7 @@ namespace Tests
             matlab.Execute("initSuperMatrix=[1,1;1,4]; save('-v7', 'initSuperMatrix.mat', 'initSuperMatrix')");
             Assert.True(File.Exists(Path.Combine(folder, "initSuperMatrix.mat")));
             var anp = new Anp();
-            anp.LimitFromSuperMatrixByMatlabVariable(1000);
+            LibraryTests.InCulture("de-DE", () => { anp.LimitFromSuperMatrixByMatlabVariable(1000); return anp; });
             AssertLimit(anp.LimitSuperMatrix);
         }
 
@@ -99,11 +99,12 @@ namespace Tests
             });
 
             var fanp = new Fanp<It2hfn>(new List<Cluster<It2hfn>> { first, second });
-            Assert.Equal(new[] { new[] { 1.0, 1.0, 0 }, new[] { 0.5, 0.5, 0.4 }, new[] { 0.5, 0.5, 0.6 } }, fanp.SuperMatrix);
+            Assert.Equal(new[] { new[] { 0.5, 0.5, 0.6 }, new[] { 0.5, 0.5, 0.4 }, new[] { 1.0, 1.0, 0 } }, fanp.SuperMatrix);
 
-            fanp.LimitFromSuperMatrix();
+            // Under a decimal-comma culture the matrix still goes to MATLAB and comes back with points.
+            LibraryTests.InCulture("de-DE", () => { fanp.LimitFromSuperMatrix(); return fanp; });
             Assert.All(fanp.LimitSuperMatrix, current => Assert.Equal(3, current.Length));
-            Assert.Equal(new[] { 4.0 / 13, 4.0 / 13, 5.0 / 13 }.Select(current => Math.Round(current, 3)), fanp.LimitSuperMatrix.Select(current => Math.Round(current[0], 3)));
+            Assert.Equal(new[] { 11.0 / 30, 9.0 / 30, 10.0 / 30 }.Select(current => Math.Round(current, 3)), fanp.LimitSuperMatrix.Select(current => Math.Round(current[0], 3)));
         }
 
         [Fact]

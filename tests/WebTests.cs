@@ -168,13 +168,18 @@ namespace Tests
         }
 
         [Fact]
-        public void ACriterionUploadThatIsNotAnImageIsRefused()
+        public void ACriterionThatIsInvalidOrNotAnImageIsRefused()
         {
             var entity = new CriteriumItem { Name = "Refused", DecisionMakingId = EsfordiId() };
             using (var controller = WithHttpContext(new CriteriumItemController()))
             {
                 Assert.IsType<ViewResult>(controller.Create(entity, new FakeFile("notes.txt")));
                 Assert.False(controller.ModelState.IsValid);
+            }
+            using (var controller = WithHttpContext(new CriteriumItemController()))
+            {
+                controller.ModelState.AddModelError("CreationDate", "The value 'x' is not valid for CreationDate.");
+                Assert.IsType<ViewResult>(controller.Create(entity, null));
             }
             using (var context = new DatabaseContext())
             {
@@ -206,14 +211,25 @@ namespace Tests
             var group = NewGroup();
             var index = (IPagedList<FactorGroup>)((ViewResult)Request<FactorGroupController>(controller => controller.Index(null, group.Name, null, group.DecisionMakingId))).Model;
             Assert.Equal(2, index.Single().FactorItems.Count);
+            Assert.Equal(group.Name, Assert.Single((IPagedList<FactorGroup>)((ViewResult)Request<FactorGroupController>(controller => controller.Index(null, null, null, group.DecisionMakingId))).Model).Name);
             var details = (FactorGroup)((ViewResult)Request<FactorGroupController>(controller => controller.Details(group.Id))).Model;
             Assert.All(details.FactorItems, current => Assert.NotNull(current.CriteriumItem));
             var created = (FactorGroup)((ViewResult)Request<FactorGroupController>(controller => controller.Create(group.DecisionMakingId))).Model;
+            Assert.Empty((IPagedList<FactorGroup>)((ViewResult)Request<FactorGroupController>(controller => controller.Index(null, "Created", null, group.DecisionMakingId))).Model);
             created.Name = "Created group";
             Assert.IsType<RedirectToRouteResult>(Request<FactorGroupController>(controller => controller.Create(created)));
             var edited = (FactorGroup)((ViewResult)Request<FactorGroupController>(controller => controller.Edit(group.Id))).Model;
             Assert.NotNull(edited.DecisionMaking);
             Assert.IsType<RedirectToRouteResult>(Request<FactorGroupController>(controller => controller.Edit(new FactorGroup { Id = group.Id, Name = "Renamed", DecisionMakingId = group.DecisionMakingId })));
+            Assert.IsType<ViewResult>(Request<FactorGroupController>(controller =>
+            {
+                controller.ModelState.AddModelError("CreationDate", "The value 'x' is not valid for CreationDate.");
+                return controller.Edit(new FactorGroup { Id = group.Id, Name = "Refused", DecisionMakingId = group.DecisionMakingId });
+            }));
+            using (var context = new DatabaseContext())
+            {
+                Assert.Equal("Renamed", context.FactorGroups.Find(group.Id).Name);
+            }
             Assert.IsType<ViewResult>(Request<FactorGroupController>(controller => controller.Delete(group.Id)));
             Assert.IsType<RedirectToRouteResult>(Request<FactorGroupController>(controller => controller.Delete(new FactorGroup { Id = group.Id })));
             using (var context = new DatabaseContext())
@@ -234,6 +250,11 @@ namespace Tests
                 criteriumId = context.CriteriumItems.First(current => current.DecisionMakingId == group.DecisionMakingId).Id;
             }
             var entity = new FactorItem { FactorGroupId = group.Id, CriteriumItemId = criteriumId };
+            using (var controller = new FactorItemController())
+            {
+                var compared = ((IEnumerable<FactorItem>)((PartialViewResult)controller.Index(group.Id)).Model).Single(current => current.DependencyFactorItems.Any());
+                Assert.Equal(false, Value(controller.Delete(new FactorItem { Id = compared.Id }), "success"));
+            }
             using (var controller = new FactorItemController())
             {
                 Assert.Equal(2, ((IEnumerable<FactorItem>)((PartialViewResult)controller.Index(group.Id)).Model).Count());
@@ -278,6 +299,10 @@ namespace Tests
                 Assert.Equal("_Delete", ((PartialViewResult)controller.Delete(entity.Id)).ViewName);
                 Assert.Equal(true, Value(controller.Delete(new DependencyItem { Id = entity.Id }), "success"));
             }
+            using (var controller = new DependencyItemController())
+            {
+                Assert.Equal(false, Value(controller.Delete(new DependencyItem { Id = entity.Id }), "success"));
+            }
             using (var context = new DatabaseContext())
             {
                 Assert.Null(context.DependencyItems.Find(entity.Id));
@@ -314,6 +339,10 @@ namespace Tests
             {
                 Assert.Equal("_Delete", ((PartialViewResult)controller.Delete(entity.Id)).ViewName);
                 Assert.Equal(true, Value(controller.Delete(new DependencyFactorItem { Id = entity.Id }), "Success"));
+            }
+            using (var controller = new DependencyFactorItemController())
+            {
+                Assert.Equal(false, Value(controller.Delete(new DependencyFactorItem { Id = entity.Id }), "Success"));
             }
             using (var context = new DatabaseContext())
             {

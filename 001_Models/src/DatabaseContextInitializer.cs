@@ -32,12 +32,12 @@ namespace Models
 
             // The name string must match the seeded row above character for character, including
             // its spelling. If it does not, FirstOrDefault returns null and reading Id throws,
-            // which aborts the whole seed. This variable holds the Id of the "Interval Type-2
-            // Hesistant Fuzzy Hybrid" row.
-            var algorithmtypeT1F = context.AlgorithmTypes.Where(current => String.Equals(current.Name,"Interval Type-2 Hesistant Fuzzy Hybrid")).FirstOrDefault().Id;
-            // This variable holds the Id of the "Analytic Heirachy Process" row. It is the second
-            // result's algorithm below.
-            var algorithmtypeIT2F = context.AlgorithmTypes.Where(current => String.Equals(current.Name, "Analytic Heirachy Process")).FirstOrDefault().Id;
+            // which aborts the whole seed. This variable holds the Id of the "Type-1 Fuzzy Hybrid"
+            // row, the triangular result's algorithm below.
+            var algorithmtypeT1F = context.AlgorithmTypes.Where(current => String.Equals(current.Name,"Type-1 Fuzzy Hybrid")).FirstOrDefault().Id;
+            // This variable holds the Id of the "Interval Type-2 Hesistant Fuzzy Hybrid" row. It is
+            // the second result's algorithm below.
+            var algorithmtypeIT2F = context.AlgorithmTypes.Where(current => String.Equals(current.Name, "Interval Type-2 Hesistant Fuzzy Hybrid")).FirstOrDefault().Id;
 
             Mpm oMpm = new Mpm
             {

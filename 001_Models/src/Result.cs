@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Entity.ModelConfiguration;
+using System.Globalization;
 using System.Linq;
 
 namespace Models
@@ -16,18 +17,18 @@ namespace Models
         }
         /// <summary>
         /// Stored comma-joined form of RankingItems, for example [0.4, 0.6] becomes "0.4,0.6". Both
-        /// directions use the current culture. A null value throws, and an empty string fails in
+        /// directions use the invariant culture. A null value throws, and an empty string fails in
         /// double.Parse.
         /// </summary>
         public string Rankings
         {
             get
             {
-                return string.Join(",", RankingItems);
+                return string.Join(",", RankingItems.Select(current => current.ToString(CultureInfo.InvariantCulture)));
             }
             set
             {
-                RankingItems = value.Split(',').Select(current => double.Parse(current)).ToList();
+                RankingItems = value.Split(',').Select(current => double.Parse(current, CultureInfo.InvariantCulture)).ToList();
             }
         }
         public string Data { get; set; }

@@ -88,9 +88,9 @@ namespace Models.DecisionMethods
 
         public double[] RI
         {
-            set
+            get
             {
-                value = new double[] { 0, 0, 0, 0.58, 0.90, 1.12, 1.24, 1.32, 1.41, 1.45, 1.49, 1.51, 1.48, 1.56, 1.57, 1.59 };
+                return new double[] { 0, 0, 0, 0.58, 0.90, 1.12, 1.24, 1.32, 1.41, 1.45, 1.49, 1.51, 1.48, 1.56, 1.57, 1.59 };
             }
         }
 
@@ -100,7 +100,7 @@ namespace Models.DecisionMethods
             //Find the m-file 
             string p = AppDomain.CurrentDomain.BaseDirectory;
 
-            matlab.Execute(@"cd " + p);
+            matlab.Execute("cd('" + p.Replace("'", "''") + "')");
             matlab.Execute("clear");
 
             // The comparison matrix is split into three crisp matrices, one per triangular
@@ -150,8 +150,8 @@ namespace Models.DecisionMethods
                 int end = nonlinearSolverResult.IndexOf(cut2);
                 var subString = nonlinearSolverResult.Substring(start + cut1.Length, end - start - cut1.Length);
 
-                // Values are taken as split by three spaces, as in the Anp parsing.
-                var temp = subString.Trim().Replace("   ", ",").Trim().Split(',');
+                // Values are split by runs of spaces, as in the Anp parsing.
+                var temp = subString.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 var result = new double[temp.Length];
                 for (int i = 0; i < temp.Length; i++)
                 {

@@ -28,9 +28,8 @@ namespace Models.DecisionMethods
             Criteria = criteria;
             CriteriaWeights = criteriaWeights;
             Weights = new List<List<It2hfn>>(Alternatives.Count);
-            // Assigning to the lambda parameter does not change the list, and the list is empty
-            // anyway, so Weights starts with no rows.
-            Weights.ForEach(current => current = new List<It2hfn>(Criteria.Count));
+            // One empty row per alternative, to be filled with one value per criterion.
+            Alternatives.ForEach(current => Weights.Add(new List<It2hfn>(Criteria.Count)));
             OverallPreference = new List<It2hfn>(Alternatives.Count);
             Scores = new List<double>();
         }
@@ -55,6 +54,7 @@ namespace Models.DecisionMethods
         {
             // One row per alternative, with one hesitant value per criterion in CriteriaWeights
             // order.
+            OverallPreference.Clear();
             Weights.ForEach(current =>
             {
                 var overall = It2hfn.GetWeightedAverage(CriteriaWeights, (List<It2hfn>)current);
@@ -71,11 +71,11 @@ namespace Models.DecisionMethods
         /// </summary>
         public void GetScores()
         {
-            // Scores are appended, so calling this twice doubles the list.
             if (OverallPreference.Count == 0)
             {
                 throw new Exception("Error : It2hfAhp => over all reference is not calculated yet");
             }
+            Scores.Clear();
             OverallPreference.ForEach(current =>
             {
                 Scores.Add(current.GetScore());

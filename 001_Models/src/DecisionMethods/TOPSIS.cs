@@ -25,8 +25,8 @@ namespace Models.DecisionMethods
             Criteria = criteria;
             CriteriaWeights = criteriaWeights;
             Weights = new List<List<double>>(Alternatives.Count);
-            // This assignment changes only the lambda parameter, so Weights starts empty.
-            Weights.ForEach(current => current = new List<double>(Criteria.Count));
+            // One empty row per alternative, to be filled with one value per criterion.
+            Alternatives.ForEach(current => Weights.Add(new List<double>(Criteria.Count)));
             OverallPreference = new List<double>(Alternatives.Count);
             Scores = new List<double>();
         }
@@ -49,6 +49,7 @@ namespace Models.DecisionMethods
         /// </summary>
         public void GetOverallPreference()
         {
+            OverallPreference.Clear();
             Weights.ForEach(current =>
             {
                 var overall = GetWeightedAverage(CriteriaWeights, (List<double>)current);
@@ -69,9 +70,10 @@ namespace Models.DecisionMethods
             {
                 throw new Exception("Error : TOPSIS => over all reference is not calculated yet");
             }
+            Scores.Clear();
             OverallPreference.ForEach(current =>
             {
-                // Scores are the crisp weighted averages themselves, added once per call.
+                // Scores are the crisp weighted averages themselves.
                 Scores.Add(current);
             }
             );
@@ -110,10 +112,10 @@ namespace Models.DecisionMethods
             if (w.Count != values.Count)
                 throw new Exception("Error: value => for Calculate Weighted Average W vector count (it is " + w.Count() + ") and Membership degrees count  (it is " + values.Count() + ") must be equal");
 
+            // Works on a copy, so the caller's row in Weights keeps its values.
+            values = new List<double>(values);
             for (int i = 0; i < w.Count; i++)
             {
-                // Overwrites the caller's values in place, so a row in Weights becomes weighted
-                // after one call.
                 values[i] = w[i] * values[i];
             }
             Double result = values.Sum();

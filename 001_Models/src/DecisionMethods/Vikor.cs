@@ -123,11 +123,11 @@ namespace Models.DecisionMethods
             for(int i = 0; i < NumOfAlternative; i++)
             {
            // Each S value starts from a zero triangle and adds up the weighted distances across
-           // all criteria.
+           // all criteria; the weight's sign only marks a cost criterion.
            var temp = new Models.FuzzyNumbers.Triangular(0,0,0);
                 for (int j = 0; j < NumOfCriteria; j++)
                 {
-                    temp += W[j] * d[i][j];
+                    temp += System.Math.Abs(W[j]) * d[i][j];
                 }
                 S.Add(temp);
             }
@@ -143,7 +143,7 @@ namespace Models.DecisionMethods
                 var col = new List<Triangular>();
                 for (int j = 0; j < NumOfCriteria; j++)
                 {
-                    col.Add(W[j] * d[i][j]);
+                    col.Add(System.Math.Abs(W[j]) * d[i][j]);
                 }
 
                 // R is the largest single weighted distance, taking the worst criterion for each

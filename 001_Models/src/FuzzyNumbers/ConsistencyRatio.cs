@@ -206,7 +206,7 @@ namespace Models.FuzzyNumbers
             {
                 c = sigma - Math.Pow(sigma, (2.0 - 2.0 * n) / n);
                 cValues.Add(c);
-                c = Math.Pow(sigma, (2.0 * n - 2) / sigma);
+                c = Math.Pow(sigma, (2.0 * n - 2) / n) - sigma;
                 cValues.Add(c);
             }
 
@@ -224,10 +224,10 @@ namespace Models.FuzzyNumbers
         public byte IsFConsistent()//0: Error,1:consistent,2:inconsistent
         {
             if (I == 0)
-                return 0;
-            if (I > 0)
                 return 1;
-            return 2;
+            if (I > 0)
+                return 2;
+            return 0;
         }
 
 

@@ -23,7 +23,7 @@ namespace Models.FuzzyNumbers
         }
 
         /// <summary>
-        /// On an unknown term the error is only written to the console, so L and U stay null.
+        /// An unknown term throws.
         /// </summary>
         public It2fn(String linguisticVariable)
         {
@@ -37,9 +37,9 @@ namespace Models.FuzzyNumbers
             }
             catch (ArgumentException)
             {
-                Console.WriteLine(
+                throw new Exception(string.Format(
                     "'{0}' is not a linguistic term for iterval type-2 fuzzy hesitant according to linguistic variable table",
-                    linguisticVariable);
+                    linguisticVariable));
             }
         }
 

@@ -27,8 +27,7 @@ namespace Models.FuzzyNumbers
         }
 
         /// <summary>
-        /// Parses a form like "{l,m}" by term name. Whitespace is not trimmed, so "{l, m}" logs "
-        /// m" as unknown and leaves it out.
+        /// Parses a form like "{l,m}" or "{l, m}" by term name; an unknown term throws.
         /// </summary>
         public It2hfn(string strIt2hfn)
         {
@@ -39,16 +38,16 @@ namespace Models.FuzzyNumbers
             {
                 try
                 {
-                    var key = (LinguisticVariable)Enum.Parse(typeof(LinguisticVariable), current);
+                    var key = (LinguisticVariable)Enum.Parse(typeof(LinguisticVariable), current.Trim());
                     var linguisticVariable = LinguisticMapper.It2fnLinguisticVariable[key];
                     // Adds the shared table instance itself, not a copy.
                     MembershipDegrees.Add(linguisticVariable);
                 }
                 catch (ArgumentException)
                 {
-                    Console.WriteLine(
+                    throw new Exception(string.Format(
                         "'{0}' is not a linguistic term for iterval type-2 fuzzy hesitant according to above table",
-                        current);
+                        current));
                 }
             });
         }
@@ -255,7 +254,8 @@ namespace Models.FuzzyNumbers
                 throw new Exception("Error: It2fhn => for Calculate Weighted Average W vector count (it is " +
                                     w.Count() + ") and Membership degrees count  (it is " +
                                     it2hfns.Count() + ") must be equal");
-            // Writes the scaled values back into the caller's list.
+            // Scales a copy, so the caller's list keeps its values.
+            it2hfns = new List<It2hfn>(it2hfns);
             for (var i = 0; i < w.Count; i++)
             {
                 it2hfns[i] = w[i] * it2hfns[i];

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Models.FuzzyNumbers
@@ -42,7 +43,7 @@ namespace Models.FuzzyNumbers
            {
                if (xValues[i] != null)
                {
-                   X[i] = Convert.ToDouble(xValues[i]);
+                   X[i] = Convert.ToDouble(xValues[i], CultureInfo.InvariantCulture);
                }
                else
                {
@@ -59,7 +60,7 @@ namespace Models.FuzzyNumbers
            {
                if (hValues[i] != null)
                {
-                   double val=Convert.ToDouble(hValues[i]);
+                   double val=Convert.ToDouble(hValues[i], CultureInfo.InvariantCulture);
 
                    if (val >= 0.0 && val <= 1.0)
                    {
@@ -79,8 +80,8 @@ namespace Models.FuzzyNumbers
        }
 
        /// <summary>
-       /// Parsing here uses the current culture, not the invariant one, for both the ratio parts
-       /// and the string written back.
+       /// Parsing here uses the invariant culture, for both the ratio parts and the string written
+       /// back.
        /// </summary>
        private List<string> convertToNormalDoubleNumbers(List<string> xValues)
        {
@@ -89,8 +90,8 @@ namespace Models.FuzzyNumbers
                if (xValues[i].Contains("/"))
                {
                    string[] inner = xValues[i].Split(new char[] { '/' });
-                   double temp = (Convert.ToDouble(inner[0]) / Convert.ToDouble(inner[1]));
-                   xValues[i] = temp.ToString();
+                   double temp = (Convert.ToDouble(inner[0], CultureInfo.InvariantCulture) / Convert.ToDouble(inner[1], CultureInfo.InvariantCulture));
+                   xValues[i] = temp.ToString(CultureInfo.InvariantCulture);
                }
            }
 
@@ -197,8 +198,8 @@ namespace Models.FuzzyNumbers
         }
 
         /// <summary>
-        /// Heights are copied unchanged; a negative k flips the sign of every point but keeps their
-        /// order, which leaves X descending.
+        /// A negative k flips the sign of every point, so the points and the two heights are
+        /// reversed to keep X ascending.
         /// </summary>
         public static Trapezoidal operator *(Double k, Trapezoidal u1)
         {
@@ -209,10 +210,14 @@ namespace Models.FuzzyNumbers
             {
                 numbers[i] = k *u1.X[i];
             }
+            if (k < 0)
+            {
+                Array.Reverse(numbers);
+            }
             result.X = numbers;
 
-            result.H[0] = u1.H[0];
-            result.H[1] = u1.H[1];
+            result.H[0] = u1.H[k < 0 ? 1 : 0];
+            result.H[1] = u1.H[k < 0 ? 0 : 1];
 
 
             return result;
@@ -466,10 +471,11 @@ namespace Models.FuzzyNumbers
             for (int i = 0; i < numbers.Length;i++ )
             {
                  // A zero point is nudged upward so that a negative n does not produce infinity;
-                 // this also changes the input u in place.
-                 if(u.X[i]==0)
-                    u.X[i]=u.X[i]+0.000000000000001;
-                 numbers[i]= Math.Pow(u.X[i], n);
+                 // the input u is left as it is.
+                 double x = u.X[i];
+                 if(x==0)
+                    x=x+0.000000000000001;
+                 numbers[i]= Math.Pow(x, n);
             }
             result.X = numbers;
 
@@ -553,13 +559,13 @@ namespace Models.FuzzyNumbers
         }
 
         /// <summary>
-        /// The output uses the same "(x;h)" layout the string constructor reads, but numbers follow
-        /// the current culture.
+        /// The output uses the same "(x;h)" layout the string constructor reads, with numbers in the
+        /// invariant culture.
         /// </summary>
         public override string ToString()
         {
-            string x = string.Join(",", X);
-            string h = string.Join(",", H);
+            string x = string.Join(",", X.Select(current => current.ToString(CultureInfo.InvariantCulture)));
+            string h = string.Join(",", H.Select(current => current.ToString(CultureInfo.InvariantCulture)));
             return string.Format("({0};{1})",x,h);
         }
     }

@@ -58,7 +58,7 @@ namespace Models.FuzzyNumbers
 
        public override string ToString()
        {
-           return string.Format("({0},{1},{2})", l, m, u);
+           return string.Format(CultureInfo.InvariantCulture, "({0},{1},{2})", l, m, u);
        }
 
        public double l { get; set; }
@@ -245,13 +245,13 @@ namespace Models.FuzzyNumbers
        private static bool IsReciprocal(Triangular[][] matrix)
        {
            int count = 0;
-           for (int i = 0; i < matrix.Length - 1; i++)
+           for (int i = 0; i < matrix.Length; i++)
            {
-               // This inner loop also covers the diagonal, so diagonal cells can be counted twice
-               // through the second loop.
-               for (int j = 0; j < i + 1; j++)
+               // Cells below the diagonal, the last row's included; the diagonal is counted by the
+               // second loop.
+               for (int j = 0; j < i; j++)
                {
-                   if (matrix[i][j] == null) count++;
+                   if (matrix[i] == null || matrix[i][j] == null) count++;
                }
            }
 

@@ -28,10 +28,10 @@ namespace Models.DecisionMethods.FahpBusiness
             this.Criteria = criteria;
             this.CriteriaWeights = criteriaWeights;
             Weights = new List<List<T>>(Alternatives.Count);
-            // Weights is created empty with only a capacity set, so this ForEach does nothing.
-            // Assigning the lambda parameter would not change the list anyway.
-            Weights.ForEach(current => current = new List<T>(Criteria.Count));
+            // One empty row per alternative, to be filled with one value per criterion.
+            Alternatives.ForEach(current => Weights.Add(new List<T>(Criteria.Count)));
             OverallPreference = new List<T>(Alternatives.Count);
+            Scores = new List<double>();
         }
 
         public List<string> Criteria { get; set; }
@@ -47,12 +47,12 @@ namespace Models.DecisionMethods.FahpBusiness
         {
             // Each row of Weights holds one alternative's values per criterion. Row order sets the
             // order of OverallPreference.
+            OverallPreference.Clear();
             Weights.ForEach(current =>
             {
                 //O.P[tmi] = sum[k=1;n]( Criterias[k].Weight (x) w[t,i])
                 //chuyển OverallPreference về kiểu Type T
                 var tmp = (T)typeof(T).GetMethod("GetWeightedAverage").Invoke(null, new object[] { CriteriaWeights, current });
-                // This appends without clearing, so calling the method twice doubles the list.
                 OverallPreference.Add(tmp);
             });
         }
@@ -60,7 +60,7 @@ namespace Models.DecisionMethods.FahpBusiness
         public List<double> Scores { get; set; }
 
         /// <summary>
-        /// This only guards against an uncomputed preference. Scores is not filled here.
+        /// Scores follow the order of OverallPreference, one score per alternative.
         /// </summary>
         public void GetScores()
         {
@@ -68,6 +68,8 @@ namespace Models.DecisionMethods.FahpBusiness
             {
                 throw new Exception("Error : It2hfAhp => over all reference is not calculated yet");
             }
+            Scores.Clear();
+            OverallPreference.ForEach(current => Scores.Add((double)typeof(T).GetMethod("GetScore").Invoke(current, null)));
         }
 
         /// <summary>

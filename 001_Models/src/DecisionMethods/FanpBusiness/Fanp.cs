@@ -78,9 +78,8 @@ namespace Models.DecisionMethods.FanpBusiness
         public double[][] LimitSuperMatrix { get; set; }
 
         /// <summary>
-        /// The clusters are placed from the bottom of the supermatrix upward. Cluster a's block
-        /// rows start at the last row and count down, and its columns run left to right across
-        /// clusters in list order.
+        /// The clusters are placed from the top of the supermatrix downward. Cluster a's block
+        /// rows follow the rows of the clusters before it, in the same order as its columns.
         /// </summary>
         private void InitSuperMatrix(List<Cluster<T>> oClusters)
         {
@@ -95,9 +94,9 @@ namespace Models.DecisionMethods.FanpBusiness
                 SuperMatrix[i] = new double[superMatrixSize];
             }
             int row, column;
-            // Row starts at the last index, and each row of a block is written at row + i with i
-            // decreasing. Row x of a block therefore lands x rows above the block's base row.
-            row = SuperMatrix.Length - 1;
+            // Row starts at the first index, and each row of a block is written at row + i with i
+            // increasing. Row x of a block therefore lands x rows below the block's base row.
+            row = 0;
             for (int a = 0; a < oClusters.Count; a++)
             {
                 column = 0;
@@ -116,7 +115,7 @@ namespace Models.DecisionMethods.FanpBusiness
                                 {
                                     SuperMatrix[row + i][column + y] = oClusters[b].InnerDependencyMatrix[x][y];
                                 }
-                                i--;
+                                i++;
                             }
                         }
                         column += oClusters[b].Items.Count;
@@ -140,7 +139,7 @@ namespace Models.DecisionMethods.FanpBusiness
                                     {
                                         SuperMatrix[row + i][column + y] = temp.OuterDependencyMatrix[x][y];
                                     }
-                                    i--;
+                                    i++;
                                 }
                             }
                         }
@@ -148,9 +147,9 @@ namespace Models.DecisionMethods.FanpBusiness
                         column += oClusters[b].Items.Count;
                     }
                 }
-                // This moves the base row up past cluster a's rows so the next cluster's block
-                // sits directly above.
-                row -= oClusters[a].Items.Count;
+                // This moves the base row down past cluster a's rows so the next cluster's block
+                // sits directly below.
+                row += oClusters[a].Items.Count;
             }
         }
 
@@ -198,16 +197,15 @@ namespace Models.DecisionMethods.FanpBusiness
             string b = "limitSuperMatrix";
             // to hiển thị limitSuperMatrix lên console
             tmpStr = matlab.Execute(b);
-            // The parsing depends on the engine's exact console layout: the header line, blank
-            // lines, and three-space column gaps. A change in output format breaks double.Parse.
+            // The parsing depends on the engine's console layout: the header line and blank lines.
+            // A change in output format breaks double.Parse.
             tmpStr = tmpStr.Replace("\nlimitSuperMatrix =\n\n   ", "").Replace("\n\n", "");
             string[] rowsInMatrix = tmpStr.Split('\n');
             LimitSuperMatrix = new double[rowsInMatrix.Length][];
             for (int i = 0; i < rowsInMatrix.Length; i++)
             {
-                // Columns are split on triple spaces. A cell that prints with a different gap,
-                // such as a negative value, is not split correctly.
-                string[] colsInRow = rowsInMatrix[i].Trim(' ').Replace("   ", ";").Split(';');
+                // Columns are split on runs of spaces, whatever gap a cell prints with.
+                string[] colsInRow = rowsInMatrix[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 double[] tmp = Array.ConvertAll(colsInRow, s => double.Parse(s, CultureInfo.InvariantCulture));
                 LimitSuperMatrix[i] = tmp;
             }

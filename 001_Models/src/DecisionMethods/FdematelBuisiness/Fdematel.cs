@@ -16,6 +16,7 @@ namespace Models.DecisionMethods.FdematelBuisiness
         public Fdematel(T[][] oDirectRelationMatrix)
         {
             DirectRelationMatrix = oDirectRelationMatrix;
+            NormalizedFuzzyDirectRelationMatrix = new T[DirectRelationMatrix.Length][];
         }
         public List<Models.DecisionMethods.FanpBusiness.ClusterItem> ClusterItems { get; set; }
         public T[][] DirectRelationMatrix { get; set; }
@@ -46,8 +47,7 @@ namespace Models.DecisionMethods.FdematelBuisiness
                         double rowSum = 0;
                         for (int j = 0; j < DirectRelationMatrix.Length; j++)
                         {
-                            // GetValue(i, j) expects a rectangular array. This matrix is jagged.
-                            rowSum += ((Triangular)DirectRelationMatrix.GetValue(i, j)).u;
+                            rowSum += ((Triangular)DirectRelationMatrix[i].GetValue(j)).u;
                         }
                         // The divisor is the largest row sum of upper bounds. For example, rows
                         // summing to 3 and 5 give a factor of 1/5. An all-zero matrix would divide
@@ -59,10 +59,11 @@ namespace Models.DecisionMethods.FdematelBuisiness
                     }
                     for (int i = 0; i < DirectRelationMatrix.Length; i++)
                     {
+                        NormalizedFuzzyDirectRelationMatrix[i] = new T[DirectRelationMatrix.Length];
                         for (int j = 0; j < DirectRelationMatrix.Length; j++)
                         {
-                            Triangular result = (1 / maxIndex) * (Triangular)DirectRelationMatrix.GetValue(i, j);
-                            NormalizedFuzzyDirectRelationMatrix.SetValue(result, i, j);
+                            Triangular result = (1 / maxIndex) * (Triangular)DirectRelationMatrix[i].GetValue(j);
+                            NormalizedFuzzyDirectRelationMatrix[i].SetValue(result, j);
                         }
                     }
                     // The diagonal is forced to zero after scaling, so no factor influences
@@ -72,7 +73,7 @@ namespace Models.DecisionMethods.FdematelBuisiness
                         // l, m and u are each inverted separately as N(I - N)^-1. For this to
                         // work, I - N must be invertible.
                         Triangular result = new Triangular() { l = 0, m = 0, u = 0 };
-                        NormalizedFuzzyDirectRelationMatrix.SetValue(result, i, i);
+                        NormalizedFuzzyDirectRelationMatrix[i].SetValue(result, i);
 
 
                     }
@@ -108,13 +109,13 @@ namespace Models.DecisionMethods.FdematelBuisiness
                     U[i] = new double[NormalizedFuzzyDirectRelationMatrix.Length];
                     for (int j = 0; j < NormalizedFuzzyDirectRelationMatrix.Length; j++)
                     {
-                        var triNum = (Triangular)NormalizedFuzzyDirectRelationMatrix.GetValue(i, j);
+                        var triNum = (Triangular)NormalizedFuzzyDirectRelationMatrix[i].GetValue(j);
                         L[i][j] = triNum.l;
                         M[i][j] = triNum.m;
                         U[i][j] = triNum.u;
 
                         // This reads the same cell again and produces the same values.
-                        triNum = (Triangular)NormalizedFuzzyDirectRelationMatrix.GetValue(i, j);
+                        triNum = (Triangular)NormalizedFuzzyDirectRelationMatrix[i].GetValue(j);
 
                         Lower[i, j] = triNum.l;
                         Middle[i, j] = triNum.m;
@@ -126,19 +127,19 @@ namespace Models.DecisionMethods.FdematelBuisiness
 
                 // ------calculate each
                 var identityMatrixN = DenseMatrix.CreateIdentity(NormalizedFuzzyDirectRelationMatrix.Length);
-                // The three total matrices are computed here, but the loop below fills the result
-                // from L, M and U.
+                // The three total matrices are computed here, and the loop below fills the result
+                // from them.
                 var LTotal = Lower * (identityMatrixN - Lower).Inverse();
                 var MTotal = Middle * (identityMatrixN - Middle).Inverse();
                 var UTotal = Upper * (identityMatrixN - Upper).Inverse();
 
+                FuzzyTotalRelationMatrix = new T[NormalizedFuzzyDirectRelationMatrix.Length][];
                 for (int i = 0; i < NormalizedFuzzyDirectRelationMatrix.Length; i++)
                 {
+                    FuzzyTotalRelationMatrix[i] = new T[NormalizedFuzzyDirectRelationMatrix.Length];
                     for (int j = 0; j < NormalizedFuzzyDirectRelationMatrix.Length; j++)
                     {
-                        // FuzzyTotalRelationMatrix is never assigned in this class, so it must be
-                        // set before this call.
-                        FuzzyTotalRelationMatrix.SetValue(new Triangular() { l = L[i][j], m = M[i][j], u = U[i][j] }, i, j);
+                        FuzzyTotalRelationMatrix[i].SetValue(new Triangular() { l = LTotal[i, j], m = MTotal[i, j], u = UTotal[i, j] }, j);
                     }
                 }
             }
@@ -158,7 +159,7 @@ namespace Models.DecisionMethods.FdematelBuisiness
                     InnerDependenceMatrix[i] = new double[FuzzyTotalRelationMatrix.Length];
                     for (int j = 0; j < FuzzyTotalRelationMatrix.Length; j++)
                     {
-                        var c = (Triangular)FuzzyTotalRelationMatrix.GetValue(i, j);
+                        var c = (Triangular)FuzzyTotalRelationMatrix[i].GetValue(j);
                         // Defuzzification weights the middle value four times as much as each end.
                         // For example, (1, 2, 3) gives (1 + 8 + 3)/6 = 2.
                         InnerDependenceMatrix[i][j] = (c.l + 4 * c.m + c.u) / 6;

@@ -56,9 +56,7 @@ namespace Models.DecisionMethods.FppBusiness
         }
         public double[] RI
         {
-            // The setter assigns only to its own value parameter, so nothing is stored. The
-            // property has no getter.
-            set { value = new double[] {0, 0, 0, 0.58, 0.90, 1.12, 1.24, 1.32, 1.41, 1.45, 1.49, 1.51, 1.48, 1.56, 1.57, 1.59}; }
+            get { return new double[] {0, 0, 0, 0.58, 0.90, 1.12, 1.24, 1.32, 1.41, 1.45, 1.49, 1.51, 1.48, 1.56, 1.57, 1.59}; }
         }
 
         /// <summary>
@@ -76,12 +74,12 @@ namespace Models.DecisionMethods.FppBusiness
                 int x1 = nonlinearSolverResult.IndexOf(sStartOfResult);
                 int y1 = nonlinearSolverResult.IndexOf(sEndOfResult);
                 finalResult = nonlinearSolverResult.Substring(x1 + sStartOfResult.Length, y1 - x1 - sStartOfResult.Length);
-                // Entries are assumed to be separated by exactly three spaces.
-                string[] wStr = finalResult.Trim().Replace("   ", ",").Trim().Split(',');
+                // Entries are separated by runs of spaces.
+                string[] wStr = finalResult.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 double[] w = new double[wStr.Length];
                 for (int i = 0; i < wStr.Length; i++)
                 {
-                    w[i] = Convert.ToDouble(wStr[i]);
+                    w[i] = Convert.ToDouble(wStr[i], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 return w;
 

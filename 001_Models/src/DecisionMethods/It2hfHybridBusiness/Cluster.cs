@@ -34,17 +34,18 @@ namespace Models.DecisionMethods.It2hfHybridBusiness
         public T[][] ComparisonMatrix { get; set; }
         public double[] PriorityVector { get; set; }
         /// <summary>
-        /// This counts null entries in the lower triangle below the diagonal and on the diagonal
-        /// itself. The expected total is n(n-1)/2 + n. For example, n = 3 gives 3 + 3 = 6.
+        /// This counts null entries in the lower triangle below the diagonal, the last row's
+        /// included, and on the diagonal itself. The expected total is n(n-1)/2 + n. For example,
+        /// n = 3 gives 3 + 3 = 6.
         /// </summary>
         public bool IsReciprocal()
         {
             var counter = 0;
-            for (int i = 0; i < ComparisonMatrix.Length-1; i++)
+            for (int i = 0; i < ComparisonMatrix.Length; i++)
             {
-                for (int j = 0; j < i+1; j++)
+                for (int j = 0; j < i; j++)
                 {
-                        if (ComparisonMatrix[i][j] == null)
+                        if (ComparisonMatrix[i] == null || ComparisonMatrix[i][j] == null)
                             counter++;
                 }
             }

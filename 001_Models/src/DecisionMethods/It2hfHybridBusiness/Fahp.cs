@@ -29,10 +29,10 @@ namespace Models.DecisionMethods.It2hfHybridBusiness
             Alternatives = allternatives;
             Criteria = criteria;
             CriteriaWeights = criteriaWeights;
-            // The capacity argument only reserves room. The list stays empty, so the ForEach that
-            // follows has nothing to visit, and Weights must be filled by the caller.
+            // One empty row per alternative, to be filled by the caller with one value per
+            // criterion.
             Weights = new List<List<It2hfn>>(Alternatives.Count);
-            Weights.ForEach(current => { current = new List<It2hfn>(Criteria.Count); });
+            Alternatives.ForEach(current => { Weights.Add(new List<It2hfn>(Criteria.Count)); });
             // The list is empty here and receives one entry per row of Weights from
             // GetOverallPreference.
             OverallPreference = new List<It2hfn>(Alternatives.Count);
@@ -45,11 +45,11 @@ namespace Models.DecisionMethods.It2hfHybridBusiness
         public List<List<It2hfn>> Weights { get; set; }   
         public List<It2hfn> OverallPreference  { get; set; }
         /// <summary>
-        /// This appends to OverallPreference without clearing it, so calling it twice doubles the
-        /// entries.
+        /// This clears OverallPreference first, so calling it twice gives the same entries.
         /// </summary>
         public void GetOverallPreference()
         {
+            OverallPreference.Clear();
             Weights.ForEach(current => {
                 It2hfn overaii = It2hfn.GetWeightedAverage(CriteriaWeights, current);
                 OverallPreference.Add(overaii);
@@ -66,6 +66,7 @@ namespace Models.DecisionMethods.It2hfHybridBusiness
             {
                 throw new Exception("Error : It2hfAhp => over all reference is not calculated yet");
             }
+            Scores.Clear();
             OverallPreference.ForEach(current => { Scores.Add(current.GetScore()); });
         }
         public string GetBestAlternative()

@@ -110,8 +110,8 @@ namespace Presentation.Controllers
                     UnitOfWork.CriteriumItemRepository.Insert(entity);
                     UnitOfWork.Save();
 
+                    return RedirectToAction("Index", new { parentId = entity.DecisionMakingId });
                 }
-                return RedirectToAction("Index", new { parentId = entity.DecisionMakingId });
             }
             catch (ArgumentNullException)
             {

@@ -82,8 +82,8 @@ namespace Presentation.MvcWeb.Controllers
                 {
                     UnitOfWork.DecisionMakingRepository.Insert(entity);
                     UnitOfWork.Save();
+                    return RedirectToAction("Index");
                 }
-                return RedirectToAction("Index");
             }
             catch (ArgumentNullException)
             {

@@ -128,6 +128,10 @@ namespace Presentation.MvcWeb.Controllers
             {
                 UnitOfWork.DependencyFactorItemRepository.DeleteById(model.Id);
                 UnitOfWork.Save();
+                return Json(new
+                {
+                    Success = true
+                });
             }
             catch (Exception exception)
             {
@@ -136,7 +140,7 @@ namespace Presentation.MvcWeb.Controllers
             }
             return Json(new
             {
-                Success = true
+                Success = false
             });
         }
     }

@@ -143,6 +143,7 @@ namespace Presentation.MvcWeb.Controllers
             {
                 UnitOfWork.DependencyItemRepository.DeleteById(model.Id);
                 UnitOfWork.Save();
+                return Json(new {success = true});
             }
             catch (Exception exception)
             {
@@ -150,7 +151,7 @@ namespace Presentation.MvcWeb.Controllers
                 ModelState.AddModelError(string.Empty, "Error has been occured in role delete");
             }
 
-            return Json(new {success = true});
+            return Json(new {success = false});
         }
     }
 }

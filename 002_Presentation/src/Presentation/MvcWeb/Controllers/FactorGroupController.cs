@@ -35,14 +35,14 @@ namespace Presentation.MvcWeb.Controllers
             ViewBag.CurrentFilter = searchString;
             ViewBag.DecisionMakingId = parentId;
             var entity =
-                UnitOfWork.FactorGroupRepository.Get().Include(
+                UnitOfWork.FactorGroupRepository.Get(current => current.DecisionMakingId == parentId).Include(
                     current => current.FactorItems.Select(factorItem => factorItem.CriteriumItem))
                     .OrderByDescending(current => current.CreationDate)
                     .AsEnumerable();
 
             if (!String.IsNullOrEmpty(searchString))
             {
-                entity = entity.Where(s => s.Name.Contains(searchString));
+                entity = entity.Where(s => (s.Name ?? string.Empty).Contains(searchString));
             }
 
             int pageSize = Convert.ToInt32(WebConfigurationManager.AppSettings["PageSize"]);
@@ -94,9 +94,10 @@ namespace Presentation.MvcWeb.Controllers
                 {
                     UnitOfWork.FactorGroupRepository.Update(entity);
                     UnitOfWork.Save();
+                    return RedirectToAction(nameof(Edit), new {id = entity.Id});
                 }
 
-                return RedirectToAction(nameof(Edit), new {id = entity.Id});
+                return View(entity);
             }
             catch (Exception exception)
             {
@@ -126,9 +127,10 @@ namespace Presentation.MvcWeb.Controllers
                 {
                     UnitOfWork.FactorGroupRepository.Update(entity);
                     UnitOfWork.Save();
+                    return RedirectToAction(nameof(Index), new { parentId = entity.DecisionMakingId});
                 }
 
-                return RedirectToAction(nameof(Index), new { parentId = entity.DecisionMakingId});
+                return View(entity);
             }
             catch (Exception exception)
             {

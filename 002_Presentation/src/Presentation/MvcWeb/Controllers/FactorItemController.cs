@@ -145,6 +145,7 @@ namespace Presentation.MvcWeb.Controllers
             {
                 UnitOfWork.FactorItemRepository.DeleteById(model.Id);
                 UnitOfWork.Save();
+                return Json(new {success = true});
             }
             catch (Exception exception)
             {
@@ -152,7 +153,7 @@ namespace Presentation.MvcWeb.Controllers
                 ModelState.AddModelError(string.Empty, "Error has been occured in role delete");
             }
 
-            return Json(new {success = true});
+            return Json(new {success = false});
         }
 
         public JsonResult GetFactorItemsForAutocomplete(string term)
