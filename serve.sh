@@ -3,7 +3,7 @@
 # nginx), or stops it: bash serve.sh start | bash serve.sh stop
 set -euo pipefail
 root="$(cd "$(dirname "$0")" && pwd)"
-webroot="$root/002_Presentation"
+webroot="$root/Presentation"
 run="$root/run"
 stop() {
     [ -f "$run/nginx.pid" ] && kill "$(cat "$run/nginx.pid")" 2>/dev/null || true
