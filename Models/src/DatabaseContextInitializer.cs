@@ -17,7 +17,7 @@ namespace Models
     {
         protected override void Seed(DatabaseContext context)
         {
-            List<AlgorithmType> modules = new List<AlgorithmType>
+            List<AlgorithmType> algorithmTypes = new List<AlgorithmType>
             {
                 new AlgorithmType{ IsActive =true, CreationDate= DateTime.Now, LastModifiedDate =  DateTime.Now,IsDeleted = false,Name="Analytic Heirachy Process"},
                 new AlgorithmType{ IsActive =true, CreationDate= DateTime.Now, LastModifiedDate =  DateTime.Now,IsDeleted = false,Name="Analytic Network Process"},
@@ -25,7 +25,7 @@ namespace Models
                 new AlgorithmType{ IsActive =true, CreationDate= DateTime.Now, LastModifiedDate =  DateTime.Now,IsDeleted = false,Name="Type-1 Fuzzy Hybrid"},
                 new AlgorithmType{ IsActive =true, CreationDate= DateTime.Now, LastModifiedDate =  DateTime.Now,IsDeleted = false,Name="Interval Type-2 Hesistant Fuzzy Hybrid"}
             };
-            modules.ForEach(current => { context.AlgorithmTypes.Add(current); });
+            algorithmTypes.ForEach(current => { context.AlgorithmTypes.Add(current); });
             // The save has to happen before the name lookups that follow. Those lookups query the
             // database, and the Ids only exist once the rows are stored.
             context.SaveChanges();

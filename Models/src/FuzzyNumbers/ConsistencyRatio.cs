@@ -107,23 +107,23 @@ namespace Models.FuzzyNumbers
                 // l is Cmin scaled by the row's geometric mean of l over valueU.
                 y_Tilda.l = Cmin;
 
-                double mValue = 1;
-                for (var i = 0; i < n; i++)
-                {
-                    mValue *= matrix[i1][i].l;
-                }
-
-                mValue = Math.Pow(mValue, 1.0 / (n));
-                y_Tilda.l = y_Tilda.l * (mValue / valueU);
-
                 double lValue = 1;
                 for (var i = 0; i < n; i++)
                 {
-                    lValue *= matrix[i1][i].m;
+                    lValue *= matrix[i1][i].l;
                 }
 
                 lValue = Math.Pow(lValue, 1.0 / (n));
-                y_Tilda.m = lValue / valueU;
+                y_Tilda.l = y_Tilda.l * (lValue / valueU);
+
+                double mValue = 1;
+                for (var i = 0; i < n; i++)
+                {
+                    mValue *= matrix[i1][i].m;
+                }
+
+                mValue = Math.Pow(mValue, 1.0 / (n));
+                y_Tilda.m = mValue / valueU;
 
                 y_Tilda.u = Cmax;
 

@@ -33,8 +33,8 @@ namespace Models.FuzzyNumbers
         {
             MembershipDegrees = new List<It2fn>();
             NormType = NormType.Algebraic;
-            var xx = strIt2hfn.Replace("{", "").Replace("}", "").Split(',').ToList();
-            xx.ForEach(current =>
+            var terms = strIt2hfn.Replace("{", "").Replace("}", "").Split(',').ToList();
+            terms.ForEach(current =>
             {
                 try
                 {

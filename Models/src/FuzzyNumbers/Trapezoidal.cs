@@ -495,10 +495,10 @@ namespace Models.FuzzyNumbers
         {
 
             Point point = Incetre();
-            double leftTopPartMethod1 = Math.Pow(point.X, 2) + Math.Pow(point.Y, 2);
-            leftTopPartMethod1 = Math.Sqrt(leftTopPartMethod1);
+            double distance = Math.Pow(point.X, 2) + Math.Pow(point.Y, 2);
+            distance = Math.Sqrt(distance);
 
-             return leftTopPartMethod1;
+             return distance;
         }
 
         /// <summary>

@@ -51,8 +51,8 @@ namespace Models.DecisionMethods.It2hfHybridBusiness
         {
             OverallPreference.Clear();
             Weights.ForEach(current => {
-                It2hfn overaii = It2hfn.GetWeightedAverage(CriteriaWeights, current);
-                OverallPreference.Add(overaii);
+                It2hfn overall = It2hfn.GetWeightedAverage(CriteriaWeights, current);
+                OverallPreference.Add(overall);
                 });
         }
         public List<double> Scores { get; set; }

@@ -265,12 +265,12 @@ namespace Presentation.MvcWeb.Controllers
                 throw new Exception("Input reciprocal  outer dependency matrix dimension does not match with cluster items");
             for (int i = 0; i < clusterItemCount - 1; i++)
             {
-                var rows = reciprocalMatrix[i].Split(';');
+                var cells = reciprocalMatrix[i].Split(';');
                 outerDependencyComparisonMatrix[i] = new Triangular[clusterItemCount];
                 for (int j = i + 1; j < clusterItemCount; j++)
                 {
                     int ind = j - i - 1;
-                    outerDependencyComparisonMatrix[i][j] = new Triangular(rows[ind]);
+                    outerDependencyComparisonMatrix[i][j] = new Triangular(cells[ind]);
                 }
 
             }
@@ -286,11 +286,11 @@ namespace Presentation.MvcWeb.Controllers
                 throw new Exception("The input direct relation matrix dimesion does not match the number of factor items in the cluster");
             for (int i = 0; i < clusterItemCount; i++)
             {
-                var rows = reciprocalMatrix[i].Split(';');
+                var cells = reciprocalMatrix[i].Split(';');
                 intraReciprocalDependencyMatrix[i] = new Triangular[clusterItemCount];
                 for (int j = 0; j < clusterItemCount; j++)
                 {
-                    intraReciprocalDependencyMatrix[i][j] = new Triangular(rows[j]);
+                    intraReciprocalDependencyMatrix[i][j] = new Triangular(cells[j]);
                 }
 
             }
