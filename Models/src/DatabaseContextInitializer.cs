@@ -201,8 +201,7 @@ namespace Models
             context.SaveChanges();
 
             #region DependencyFactorItems
-            List<DependencyFactorItem> dependencyFactorItems = null;
-            dependencyFactorItems = new List<DependencyFactorItem>();
+            List<DependencyFactorItem> dependencyFactorItems = new List<DependencyFactorItem>();
             DependencyFactorItem oDependencyFactorItem = null;
             //Geology
             #region DependencyFactorItems.Geology

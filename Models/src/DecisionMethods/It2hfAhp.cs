@@ -57,7 +57,7 @@ namespace Models.DecisionMethods
             OverallPreference.Clear();
             Weights.ForEach(current =>
             {
-                var overall = It2hfn.GetWeightedAverage(CriteriaWeights, (List<It2hfn>)current);
+                var overall = It2hfn.GetWeightedAverage(CriteriaWeights, current);
                 OverallPreference.Add(overall);
             }
             );

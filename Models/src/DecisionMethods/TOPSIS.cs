@@ -52,7 +52,7 @@ namespace Models.DecisionMethods
             OverallPreference.Clear();
             Weights.ForEach(current =>
             {
-                var overall = GetWeightedAverage(CriteriaWeights, (List<double>)current);
+                var overall = GetWeightedAverage(CriteriaWeights, current);
                 OverallPreference.Add(overall);
             }
             );

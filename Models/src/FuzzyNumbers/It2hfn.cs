@@ -58,9 +58,7 @@ namespace Models.FuzzyNumbers
         #region Overloading Operator
         public static It2hfn operator +(It2hfn A1, It2hfn A2)
         {
-            var B = new It2hfn();
-            B = OperatingExecuter(A1, A2, '+');
-            return B;
+            return OperatingExecuter(A1, A2, '+');
         }
 
         /// <summary>
@@ -174,9 +172,7 @@ namespace Models.FuzzyNumbers
         /// </summary>
         public static It2hfn operator *(It2hfn A1, It2hfn A2)
         {
-            var B = new It2hfn();
-            B = OperatingExecuter(A1, A2, '*');
-            return B;
+            return OperatingExecuter(A1, A2, '*');
         }
 
         /// <summary>
@@ -184,9 +180,7 @@ namespace Models.FuzzyNumbers
         /// </summary>
         public static It2hfn operator *(double n, It2hfn A1)
         {
-            var temp = new It2hfn();
-            temp = OperatingExecuter(n, A1, '*');
-            return temp;
+            return OperatingExecuter(n, A1, '*');
         }
         #endregion
         /// <summary>
@@ -270,9 +264,7 @@ namespace Models.FuzzyNumbers
         /// </summary>
         public static It2hfn Pow(double n, It2hfn A1)
         {
-            var tmp = new It2hfn();
-            tmp = OperatingExecuter(n, A1, 'p');
-            return tmp;
+            return OperatingExecuter(n, A1, 'p');
         }
         #endregion
 
@@ -358,8 +350,7 @@ namespace Models.FuzzyNumbers
         public string ShowLinguisticForm()
         {
             var linguisticVariables = GetLinguisticForm();
-            string result = "";
-            result = string.Join(",", linguisticVariables.Select(current => current.ToString()));
+            string result = string.Join(",", linguisticVariables.Select(current => current.ToString()));
             result = string.Format("{{{0}}}", result);
             return result;
         }

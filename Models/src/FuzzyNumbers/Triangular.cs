@@ -144,9 +144,9 @@ namespace Models.FuzzyNumbers
         /// </summary>
         public Triangular Inverse()
         {
-            double newL = (double)1 / u;
-            double newM = (double)1 / m;
-            double newU = (double)1 / l;
+            double newL = 1 / u;
+            double newM = 1 / m;
+            double newU = 1 / l;
             Triangular newTriangular = new Triangular(newL, newM, newU);
             return newTriangular;
         }

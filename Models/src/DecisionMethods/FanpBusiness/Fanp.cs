@@ -193,10 +193,9 @@ namespace Models.DecisionMethods.FanpBusiness
             //dùng hàm [ limitSuperMatrix,unitSuperMatrix,count ] = powerMethod( initSuperMatrix,p)
 
             string cmdLimit = "[ limitSuperMatrix,unitSuperMatrix,count ] = powerMethod( initSuperMatrix,p )";
-            string a = matlab.Execute(cmdLimit);
-            string b = "limitSuperMatrix";
+            matlab.Execute(cmdLimit);
             // to hiển thị limitSuperMatrix lên console
-            tmpStr = matlab.Execute(b);
+            tmpStr = matlab.Execute("limitSuperMatrix");
             // The parsing depends on the engine's console layout: the header line and blank lines.
             // A change in output format breaks double.Parse.
             tmpStr = tmpStr.Replace("\nlimitSuperMatrix =\n\n   ", "").Replace("\n\n", "");
@@ -206,8 +205,7 @@ namespace Models.DecisionMethods.FanpBusiness
             {
                 // Columns are split on runs of spaces, whatever gap a cell prints with.
                 string[] colsInRow = rowsInMatrix[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                double[] tmp = Array.ConvertAll(colsInRow, s => double.Parse(s, CultureInfo.InvariantCulture));
-                LimitSuperMatrix[i] = tmp;
+                LimitSuperMatrix[i] = Array.ConvertAll(colsInRow, s => double.Parse(s, CultureInfo.InvariantCulture));
             }
 
             WriteToFile("LimitSuperMatrix", LimitSuperMatrix);

@@ -36,10 +36,9 @@ namespace Models.DecisionMethods.FdematelBuisiness
         public void Normalize()
         {
             
-                Triangular l = new Triangular();
                 // Every builder does work only when T is Triangular. For other types it returns
                 // without doing anything.
-                if (typeof(T) == l.GetType())
+                if (typeof(T) == typeof(Triangular))
                 {
                     double maxIndex = 0.0;
                     for (int i = 0; i < DirectRelationMatrix.Length; i++)
@@ -90,8 +89,7 @@ namespace Models.DecisionMethods.FdematelBuisiness
         /// </summary>
         public void FuzzyTotalRelationMatrixBuilder()
         {
-            Triangular l = new Triangular();
-            if (typeof(T) == l.GetType())
+            if (typeof(T) == typeof(Triangular))
             {
                 L = new double[NormalizedFuzzyDirectRelationMatrix.Length][];
                 M = new double[NormalizedFuzzyDirectRelationMatrix.Length][];
@@ -113,9 +111,6 @@ namespace Models.DecisionMethods.FdematelBuisiness
                         L[i][j] = triNum.l;
                         M[i][j] = triNum.m;
                         U[i][j] = triNum.u;
-
-                        // This reads the same cell again and produces the same values.
-                        triNum = (Triangular)NormalizedFuzzyDirectRelationMatrix[i].GetValue(j);
 
                         Lower[i, j] = triNum.l;
                         Middle[i, j] = triNum.m;
@@ -150,8 +145,7 @@ namespace Models.DecisionMethods.FdematelBuisiness
         public double[][] InnerDependenceMatrix { get; set; }
         public void InnerDependenceMatrixBuilder()
         {
-            Triangular l = new Triangular();
-            if (typeof(T) == l.GetType())
+            if (typeof(T) == typeof(Triangular))
             {
                 InnerDependenceMatrix = new double[FuzzyTotalRelationMatrix.Length][];
                 for (int i = 0; i < FuzzyTotalRelationMatrix.Length; i++)

@@ -32,7 +32,6 @@ namespace Presentation.MvcWeb.Controllers
                 ViewBag.CurrentFilter = searchString;
                 IEnumerable<DecisionMaking> decisionMakings = UnitOfWork.DecisionMakingRepository.Get().AsEnumerable();
                 decisionMakings = decisionMakings.OrderByDescending(current => current.Name).AsEnumerable();
-                ViewBag.CurrentFilter = searchString;
                 if (!string.IsNullOrEmpty(searchString))
                 {
                     decisionMakings = decisionMakings.Where(s => (s.Name ?? string.Empty).Contains(searchString));
@@ -188,7 +187,7 @@ namespace Presentation.MvcWeb.Controllers
 
         public ActionResult RunFtHybrid(Guid id)
         {
-            var oDecisionMaking = UnitOfWork.MpmRepository.Get(current => current.Id == id).Include(current => current.FactorGroups).Include(current=>current.CriteriumItems).Include(current => current.FactorGroups).FirstOrDefault();
+            var oDecisionMaking = UnitOfWork.MpmRepository.Get(current => current.Id == id).Include(current => current.FactorGroups).Include(current=>current.CriteriumItems).FirstOrDefault();
             var oFactorGroups = UnitOfWork.FactorGroupRepository.Get(current => current.DecisionMakingId == oDecisionMaking.Id).Include(current => current.DependencyItems).ToList();
             foreach (var factorGroup in oFactorGroups)
             {
@@ -218,9 +217,7 @@ namespace Presentation.MvcWeb.Controllers
                             {
                                 throw new Exception("The Factor Item " + oEndFactorItems[i].Name + "Must have outer dependecy matrix, but it does not have");
                             }
-                            Triangular[][] oOuterDependencyComparisonMatrix = null;
-                            
-                            oOuterDependencyComparisonMatrix = GetOuterDependencyComparisonMatrix(oDependencyFactorItem);
+                            var oOuterDependencyComparisonMatrix = GetOuterDependencyComparisonMatrix(oDependencyFactorItem);
                             comparisonMatrixItem.ComparisonMatrix = oOuterDependencyComparisonMatrix;
                             comparisonMatrixItem.Name = oDependencyFactorItem.ComparisonFactor.Name;
                             oComparisonMatrixItems.Add(comparisonMatrixItem);
