@@ -122,8 +122,8 @@ namespace Models.FuzzyNumbers
         public double GetRankingValue()
         {
             // Uses only U.X for the midpoint of the upper support. For the "m" entry:
-            // ((0.32+0.65)/2 + 4 - wait, H sums 2+1.6 = 3.6) gives (0.485+3.6) times the X total
-            // 3.8 divided by 8, about 1.94.
+            // (0.32+0.65)/2 plus the H total 2+1.6 gives 0.485+3.6, times the X total 3.92
+            // divided by 8, about 2.00.
             var value = ((U.X.First() + U.X.Last()) / 2 + (U.H.Sum() + L.H.Sum())) * ((U.X.Sum() + L.X.Sum()) / 8);
             return value;
         }
