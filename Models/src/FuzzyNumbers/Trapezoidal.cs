@@ -39,7 +39,7 @@ namespace Models.FuzzyNumbers
 
            // Fewer than four X values throws ArgumentOutOfRangeException on the list index before
            // the null check is reached.
-           for (int i = 0; i < 4; i++)
+           for (int i = 0; i < X.Length; i++)
            {
                if (xValues[i] != null)
                {
@@ -56,7 +56,7 @@ namespace Models.FuzzyNumbers
             {
                 hValues.Add(hValues[0]);
             }
-           for (int i = 0; i < 2; i++)
+           for (int i = 0; i < H.Length; i++)
            {
                if (hValues[i] != null)
                {
